@@ -4,7 +4,6 @@ using Microsoft.Xna.Framework.Audio;
 using Microsoft.Xna.Framework.Content;
 using Microsoft.Xna.Framework.Graphics;
 using Microsoft.Xna.Framework.Input;
-using Microsoft.Xna.Framework.Storage;
 using FarseerGames.FarseerPhysics;
 using FarseerGames.FarseerPhysics.Collisions;
 using FarseerGames.FarseerPhysics.Dynamics;
@@ -113,8 +112,8 @@ namespace Foosball
             lastMenuSelection = menuSelection;
             menuSelection = (int)fMenuSelection;
             // The table is redrawn with alpha 50 so it shows dimmed behind the menu.
-            spriteBatch.Draw(tableTexture, tableRect, null, new Microsoft.Xna.Framework.Graphics.Color(tableColor.R, tableColor.G, tableColor.B, 50), 0f, tableO, SpriteEffects.None, 0f);
-            spriteBatch.Draw(tableLines, tableRect, null, new Microsoft.Xna.Framework.Graphics.Color(lineColor.R, lineColor.G, lineColor.B, 50), 0f, tableO, SpriteEffects.None, 0f);
+            spriteBatch.Draw(tableTexture, tableRect, null, new Color(tableColor.R, tableColor.G, tableColor.B, (byte)50), 0f, tableO, SpriteEffects.None, 0f);
+            spriteBatch.Draw(tableLines, tableRect, null, new Color(lineColor.R, lineColor.G, lineColor.B, (byte)50), 0f, tableO, SpriteEffects.None, 0f);
 
             // Each item is drawn plain unless it is selected. The selected one is drawn afterward
             // at 1.5 scale in yellow. The offset of 6 lifts the larger text, and its width is
@@ -207,8 +206,8 @@ namespace Foosball
         {
             lastMenuSelection = menuSelection;
             menuSelection = (int)fMenuSelection;
-            spriteBatch.Draw(tableTexture, tableRect, null, new Microsoft.Xna.Framework.Graphics.Color(tableColor.R, tableColor.G, tableColor.B, 50), 0f, tableO, SpriteEffects.None, 0f);
-            spriteBatch.Draw(tableLines, tableRect, null, new Microsoft.Xna.Framework.Graphics.Color(lineColor.R, lineColor.G, lineColor.B, 50), 0f, tableO, SpriteEffects.None, 0f);
+            spriteBatch.Draw(tableTexture, tableRect, null, new Color(tableColor.R, tableColor.G, tableColor.B, (byte)50), 0f, tableO, SpriteEffects.None, 0f);
+            spriteBatch.Draw(tableLines, tableRect, null, new Color(lineColor.R, lineColor.G, lineColor.B, (byte)50), 0f, tableO, SpriteEffects.None, 0f);
             spriteBatch.DrawString(font4, whoWon, new Vector2(tableRect.Left + tableRect.Width / 2 - font4.MeasureString(whoWon).X / 2, tableRect.Top), Color.White);
             if (menuSelection != 1)
             {
@@ -358,50 +357,50 @@ namespace Foosball
             //Player 1
             if (r1AGeom.CollisionResponseEnabled)
             {
-                spriteBatch.Draw(r1ATexture, r1AGeom.Position, null, Microsoft.Xna.Framework.Graphics.Color.White, r1AGeom.Rotation, r1AOrigin, 1f, SpriteEffects.None, 0f);
-                spriteBatch.Draw(r1BTexture, r1BGeom.Position, null, Microsoft.Xna.Framework.Graphics.Color.White, r1BGeom.Rotation, r1BOrigin, 1f, SpriteEffects.None, 0f);
-                spriteBatch.Draw(r1CTexture, r1CGeom.Position, null, Microsoft.Xna.Framework.Graphics.Color.White, r1CGeom.Rotation, r1COrigin, 1f, SpriteEffects.None, 0f);
+                spriteBatch.Draw(r1ATexture, r1AGeom.Position, null, Color.White, r1AGeom.Rotation, r1AOrigin, 1f, SpriteEffects.None, 0f);
+                spriteBatch.Draw(r1BTexture, r1BGeom.Position, null, Color.White, r1BGeom.Rotation, r1BOrigin, 1f, SpriteEffects.None, 0f);
+                spriteBatch.Draw(r1CTexture, r1CGeom.Position, null, Color.White, r1CGeom.Rotation, r1COrigin, 1f, SpriteEffects.None, 0f);
             }
             else if (!r1AGeom.CollisionResponseEnabled)
             {
-                spriteBatch.Draw(r1ATexture, r1AGeom.Position, null, new Microsoft.Xna.Framework.Graphics.Color(255, 255, 255, 150), r1AGeom.Rotation, r1AOrigin, 1f, SpriteEffects.None, 0f);
-                spriteBatch.Draw(r1BTexture, r1BGeom.Position, null, new Microsoft.Xna.Framework.Graphics.Color(255, 255, 255, 150), r1BGeom.Rotation, r1BOrigin, 1f, SpriteEffects.None, 0f);
-                spriteBatch.Draw(r1CTexture, r1CGeom.Position, null, new Microsoft.Xna.Framework.Graphics.Color(255, 255, 255, 150), r1CGeom.Rotation, r1COrigin, 1f, SpriteEffects.None, 0f);
+                spriteBatch.Draw(r1ATexture, r1AGeom.Position, null, new Color(255, 255, 255, 150), r1AGeom.Rotation, r1AOrigin, 1f, SpriteEffects.None, 0f);
+                spriteBatch.Draw(r1BTexture, r1BGeom.Position, null, new Color(255, 255, 255, 150), r1BGeom.Rotation, r1BOrigin, 1f, SpriteEffects.None, 0f);
+                spriteBatch.Draw(r1CTexture, r1CGeom.Position, null, new Color(255, 255, 255, 150), r1CGeom.Rotation, r1COrigin, 1f, SpriteEffects.None, 0f);
             }
             //Player 2
             if (r2AGeom.CollisionResponseEnabled)
             {
-                spriteBatch.Draw(r2ATexture, r2AGeom.Position, null, Microsoft.Xna.Framework.Graphics.Color.White, r2AGeom.Rotation, r2AOrigin, 1f, SpriteEffects.None, 0f);
-                spriteBatch.Draw(r2BTexture, r2BGeom.Position, null, Microsoft.Xna.Framework.Graphics.Color.White, r2BGeom.Rotation, r2BOrigin, 1f, SpriteEffects.None, 0f);
+                spriteBatch.Draw(r2ATexture, r2AGeom.Position, null, Color.White, r2AGeom.Rotation, r2AOrigin, 1f, SpriteEffects.None, 0f);
+                spriteBatch.Draw(r2BTexture, r2BGeom.Position, null, Color.White, r2BGeom.Rotation, r2BOrigin, 1f, SpriteEffects.None, 0f);
             }
             else if (!r2AGeom.CollisionResponseEnabled)
             {
-                spriteBatch.Draw(r2ATexture, r2AGeom.Position, null, new Microsoft.Xna.Framework.Graphics.Color(255, 255, 255, 150), r2AGeom.Rotation, r2AOrigin, 1f, SpriteEffects.None, 0f);
-                spriteBatch.Draw(r2BTexture, r2BGeom.Position, null, new Microsoft.Xna.Framework.Graphics.Color(255, 255, 255, 150), r2BGeom.Rotation, r2BOrigin, 1f, SpriteEffects.None, 0f);
+                spriteBatch.Draw(r2ATexture, r2AGeom.Position, null, new Color(255, 255, 255, 150), r2AGeom.Rotation, r2AOrigin, 1f, SpriteEffects.None, 0f);
+                spriteBatch.Draw(r2BTexture, r2BGeom.Position, null, new Color(255, 255, 255, 150), r2BGeom.Rotation, r2BOrigin, 1f, SpriteEffects.None, 0f);
             }
             //Player 3
             if (r3AGeom.CollisionResponseEnabled)
             {
-                spriteBatch.Draw(r3ATexture, r3AGeom.Position, null, Microsoft.Xna.Framework.Graphics.Color.White, r3AGeom.Rotation, r3AOrigin, 1f, SpriteEffects.None, 0f);
-                spriteBatch.Draw(r3BTexture, r3BGeom.Position, null, Microsoft.Xna.Framework.Graphics.Color.White, r3BGeom.Rotation, r3BOrigin, 1f, SpriteEffects.None, 0f);
+                spriteBatch.Draw(r3ATexture, r3AGeom.Position, null, Color.White, r3AGeom.Rotation, r3AOrigin, 1f, SpriteEffects.None, 0f);
+                spriteBatch.Draw(r3BTexture, r3BGeom.Position, null, Color.White, r3BGeom.Rotation, r3BOrigin, 1f, SpriteEffects.None, 0f);
             }
             else if (!r3AGeom.CollisionResponseEnabled)
             {
-                spriteBatch.Draw(r3ATexture, r3AGeom.Position, null, new Microsoft.Xna.Framework.Graphics.Color(255, 255, 255, 150), r3AGeom.Rotation, r3AOrigin, 1f, SpriteEffects.None, 0f);
-                spriteBatch.Draw(r3BTexture, r3BGeom.Position, null, new Microsoft.Xna.Framework.Graphics.Color(255, 255, 255, 150), r3BGeom.Rotation, r3BOrigin, 1f, SpriteEffects.None, 0f);
+                spriteBatch.Draw(r3ATexture, r3AGeom.Position, null, new Color(255, 255, 255, 150), r3AGeom.Rotation, r3AOrigin, 1f, SpriteEffects.None, 0f);
+                spriteBatch.Draw(r3BTexture, r3BGeom.Position, null, new Color(255, 255, 255, 150), r3BGeom.Rotation, r3BOrigin, 1f, SpriteEffects.None, 0f);
             }
             //Player 4
             if (r4AGeom.CollisionResponseEnabled)
             {
-                spriteBatch.Draw(r4ATexture, r4AGeom.Position, null, Microsoft.Xna.Framework.Graphics.Color.White, r4AGeom.Rotation, r4AOrigin, 1f, SpriteEffects.None, 0f);
-                spriteBatch.Draw(r4BTexture, r4BGeom.Position, null, Microsoft.Xna.Framework.Graphics.Color.White, r4BGeom.Rotation, r4BOrigin, 1f, SpriteEffects.None, 0f);
-                spriteBatch.Draw(r4CTexture, r4CGeom.Position, null, Microsoft.Xna.Framework.Graphics.Color.White, r4CGeom.Rotation, r4COrigin, 1f, SpriteEffects.None, 0f);
+                spriteBatch.Draw(r4ATexture, r4AGeom.Position, null, Color.White, r4AGeom.Rotation, r4AOrigin, 1f, SpriteEffects.None, 0f);
+                spriteBatch.Draw(r4BTexture, r4BGeom.Position, null, Color.White, r4BGeom.Rotation, r4BOrigin, 1f, SpriteEffects.None, 0f);
+                spriteBatch.Draw(r4CTexture, r4CGeom.Position, null, Color.White, r4CGeom.Rotation, r4COrigin, 1f, SpriteEffects.None, 0f);
             }
             else if (!r4AGeom.CollisionResponseEnabled)
             {
-                spriteBatch.Draw(r4ATexture, r4AGeom.Position, null, new Microsoft.Xna.Framework.Graphics.Color(255, 255, 255, 150), r4AGeom.Rotation, r4AOrigin, 1f, SpriteEffects.None, 0f);
-                spriteBatch.Draw(r4BTexture, r4BGeom.Position, null, new Microsoft.Xna.Framework.Graphics.Color(255, 255, 255, 150), r4BGeom.Rotation, r4BOrigin, 1f, SpriteEffects.None, 0f);
-                spriteBatch.Draw(r4CTexture, r4CGeom.Position, null, new Microsoft.Xna.Framework.Graphics.Color(255, 255, 255, 150), r4CGeom.Rotation, r4COrigin, 1f, SpriteEffects.None, 0f);
+                spriteBatch.Draw(r4ATexture, r4AGeom.Position, null, new Color(255, 255, 255, 150), r4AGeom.Rotation, r4AOrigin, 1f, SpriteEffects.None, 0f);
+                spriteBatch.Draw(r4BTexture, r4BGeom.Position, null, new Color(255, 255, 255, 150), r4BGeom.Rotation, r4BOrigin, 1f, SpriteEffects.None, 0f);
+                spriteBatch.Draw(r4CTexture, r4CGeom.Position, null, new Color(255, 255, 255, 150), r4CGeom.Rotation, r4COrigin, 1f, SpriteEffects.None, 0f);
             }
             //Tegning af pointsene
             spriteBatch.DrawString(font2, p1Score.ToString("000"), new Vector2(tableRect.Left + 2, tableRect.Top - 30), Color.White);

@@ -5,11 +5,8 @@ using Microsoft.Xna.Framework.Graphics;
 using Microsoft.Xna.Framework.Input;
 using FarseerGames.FarseerPhysics;
 using FarseerGames.FarseerPhysics.Collisions;
-using FarseerGames.FarseerPhysics.Controllers;
 using FarseerGames.FarseerPhysics.Dynamics;
 using FarseerGames.FarseerPhysics.Factories;
-using FarseerGames.FarseerPhysics.Interfaces;
-using FarseerGames.FarseerPhysics.Mathematics;
 
 namespace Foosball
 {
@@ -29,10 +26,10 @@ namespace Foosball
             font8 = Content.Load<SpriteFont>("font8");
 
             // Load in game textures
-            sbs = Content.Load<Texture2D>(@"Images\SBS1");
+            daltetec = Content.Load<Texture2D>(@"Images\SBS1");
             // Integer division truncates the centre origin for odd sizes, so a 101-pixel-wide
             // image gets an X origin of 50.
-            sbsO = new Vector2(sbs.Width / 2, sbs.Height / 2);
+            daltetecO = new Vector2(daltetec.Width / 2, daltetec.Height / 2);
 
             table = Content.Load<Texture2D>(@"Images\table1");
             tableBackground = Content.Load<Texture2D>(@"Images\tableBackgroundWood1");

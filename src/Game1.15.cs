@@ -15,6 +15,9 @@ namespace Foosball
     public partial class Game1 : Game
     {
         //== PHYSICS
+        //rod player rectangle sizes
+        int RectRad11;
+        int RectHeig11;
         //== Load Game Physical Properties
         private void LoadGamePhysics()
         {

@@ -5,7 +5,6 @@ using Microsoft.Xna.Framework.Content;
 using Microsoft.Xna.Framework.GamerServices;
 using Microsoft.Xna.Framework.Graphics;
 using Microsoft.Xna.Framework.Input;
-using FarseerGames.FarseerPhysics.Mathematics;
 using FarseerGames.FarseerPhysics.Dynamics;
 using FarseerGames.FarseerPhysics.Factories;
 using Microsoft.Xna.Framework.Media;
@@ -86,8 +85,8 @@ namespace Foosball
             lastMenuSelection = menuSelection;
             menuSelection = (int)fMenuSelection;
 
-            spriteBatch.Draw(tableTexture, tableRect, null, new Color(tableColor.R, tableColor.G, tableColor.B, 50), 0, tableO, SpriteEffects.None, 0);
-            spriteBatch.Draw(tableLines, tableRect, null, new Color(lineColor.R, lineColor.G, lineColor.B, 50), 0, tableO, SpriteEffects.None, 0);
+            spriteBatch.Draw(tableTexture, tableRect, null, new Color(tableColor.R, tableColor.G, tableColor.B, (byte)50), 0, tableO, SpriteEffects.None, 0);
+            spriteBatch.Draw(tableLines, tableRect, null, new Color(lineColor.R, lineColor.G, lineColor.B, (byte)50), 0, tableO, SpriteEffects.None, 0);
 
             spriteBatch.DrawString(font4, "Exit Game?", new Vector2(tableRect.Left + (tableRect.Width / 2) - (font4.MeasureString("Exit Game?").X / 2) + 4, tableRect.Top + 4), Color.Black);
             spriteBatch.DrawString(font4, "Exit Game?", new Vector2(tableRect.Left + (tableRect.Width / 2) - (font4.MeasureString("Exit Game?").X / 2), tableRect.Top), Color.White);
@@ -230,8 +229,8 @@ namespace Foosball
             lastMenuSelection = menuSelection;
             menuSelection = (int)fMenuSelection;
 
-            spriteBatch.Draw(tableTexture, tableRect, null, new Color(tableColor.R, tableColor.G, tableColor.B, 50), 0, tableO, SpriteEffects.None, 0);
-            spriteBatch.Draw(tableLines, tableRect, null, new Color(lineColor.R, lineColor.G, lineColor.B, 50), 0, tableO, SpriteEffects.None, 0);
+            spriteBatch.Draw(tableTexture, tableRect, null, new Color(tableColor.R, tableColor.G, tableColor.B, (byte)50), 0, tableO, SpriteEffects.None, 0);
+            spriteBatch.Draw(tableLines, tableRect, null, new Color(lineColor.R, lineColor.G, lineColor.B, (byte)50), 0, tableO, SpriteEffects.None, 0);
 
             spriteBatch.DrawString(font4, "Foosball For Two", new Vector2(tableRect.Left + (tableRect.Width / 2) - (font4.MeasureString("Foosball For Two").X / 2) + 4, tableRect.Top + 4), Color.Black);
             spriteBatch.DrawString(font4, "Foosball For Two", new Vector2(tableRect.Left + (tableRect.Width / 2) - (font4.MeasureString("Foosball For Two").X / 2), tableRect.Top), Color.White);
@@ -433,8 +432,8 @@ namespace Foosball
             lastMenuSelection = menuSelection;
             menuSelection = (int)fMenuSelection;
 
-            spriteBatch.Draw(tableTexture, tableRect, null, new Color(tableColor.R, tableColor.G, tableColor.B, 50), 0, tableO, SpriteEffects.None, 0);
-            spriteBatch.Draw(tableLines, tableRect, null, new Color(lineColor.R, lineColor.G, lineColor.B, 50), 0, tableO, SpriteEffects.None, 0);
+            spriteBatch.Draw(tableTexture, tableRect, null, new Color(tableColor.R, tableColor.G, tableColor.B, (byte)50), 0, tableO, SpriteEffects.None, 0);
+            spriteBatch.Draw(tableLines, tableRect, null, new Color(lineColor.R, lineColor.G, lineColor.B, (byte)50), 0, tableO, SpriteEffects.None, 0);
 
             spriteBatch.DrawString(font4, "Exit Game?", new Vector2(tableRect.Left + (tableRect.Width / 2) - (font4.MeasureString("Exit Game?").X / 2) + 4, tableRect.Top + 4), Color.Black);
             spriteBatch.DrawString(font4, "Exit Game?", new Vector2(tableRect.Left + (tableRect.Width / 2) - (font4.MeasureString("Exit Game?").X / 2), tableRect.Top), Color.White);

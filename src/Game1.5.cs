@@ -25,8 +25,8 @@ namespace Foosball
             menuSelection = (int)fMenuSelection;
             
             // The table is drawn at alpha 50 as a faded backdrop behind the menu text.
-            spriteBatch.Draw(tableTexture, tableRect, null, new Color(tableColor.R, tableColor.G, tableColor.B,50), 0f, tableO, SpriteEffects.None, 0);
-            spriteBatch.Draw(tableLines, tableRect, null, new Color(lineColor.R, lineColor.G, lineColor.B, 50), 0f, tableO, SpriteEffects.None, 0);
+            spriteBatch.Draw(tableTexture, tableRect, null, new Color(tableColor.R, tableColor.G, tableColor.B,(byte)50), 0f, tableO, SpriteEffects.None, 0);
+            spriteBatch.Draw(tableLines, tableRect, null, new Color(lineColor.R, lineColor.G, lineColor.B, (byte)50), 0f, tableO, SpriteEffects.None, 0);
             
             spriteBatch.DrawString(font4, "CPU Difficulty", new Vector2(tableRect.Left + tableRect.Width / 2 - font4.MeasureString("CPU Difficulty").X / 2, tableRect.Top), Color.White);
 
@@ -284,8 +284,8 @@ namespace Foosball
             lastMenuSelection = menuSelection;
             menuSelection = (int)fMenuSelection;
 
-            spriteBatch.Draw(tableTexture, tableRect, null, new Color(tableColor.R, tableColor.G, tableColor.B, 50), 0f, tableO, SpriteEffects.None, 0);
-            spriteBatch.Draw(tableLines, tableRect, null, new Color(lineColor.R, lineColor.G, lineColor.B, 50), 0f, tableO, SpriteEffects.None, 0);
+            spriteBatch.Draw(tableTexture, tableRect, null, new Color(tableColor.R, tableColor.G, tableColor.B, (byte)50), 0f, tableO, SpriteEffects.None, 0);
+            spriteBatch.Draw(tableLines, tableRect, null, new Color(lineColor.R, lineColor.G, lineColor.B, (byte)50), 0f, tableO, SpriteEffects.None, 0);
             
             spriteBatch.DrawString(font4, "Scoring", new Vector2(tableRect.Left + tableRect.Width / 2 - font4.MeasureString("Scoring").X / 2, tableRect.Top), Color.White);
 
@@ -483,8 +483,8 @@ namespace Foosball
             lastMenuSelection = menuSelection;
             menuSelection = (int)fMenuSelection;
 
-            spriteBatch.Draw(tableTexture, tableRect, null, new Color(tableColor.R, tableColor.G, tableColor.B, 50), 0f, tableO, SpriteEffects.None, 0);
-            spriteBatch.Draw(tableLines, tableRect, null, new Color(lineColor.R, lineColor.G, lineColor.B, 50), 0f, tableO, SpriteEffects.None, 0);
+            spriteBatch.Draw(tableTexture, tableRect, null, new Color(tableColor.R, tableColor.G, tableColor.B, (byte)50), 0f, tableO, SpriteEffects.None, 0);
+            spriteBatch.Draw(tableLines, tableRect, null, new Color(lineColor.R, lineColor.G, lineColor.B, (byte)50), 0f, tableO, SpriteEffects.None, 0);
             
             if (menuSelection != 1)
             {

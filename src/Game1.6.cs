@@ -7,7 +7,6 @@ using Microsoft.Xna.Framework.Graphics;
 using Microsoft.Xna.Framework.Input;
 using Microsoft.Xna.Framework.Media;
 using FarseerGames.FarseerPhysics;
-using FarseerGames.FarseerPhysics.Mathematics;
 using FarseerGames.FarseerPhysics.Collisions;
 using FarseerGames.FarseerPhysics.Dynamics;
 using FarseerGames.FarseerPhysics.Factories;
@@ -28,8 +27,8 @@ namespace Foosball
             lastMenuSelection = menuSelection;
             menuSelection = (int)fMenuSelection;
             // Alpha 50 fades the table behind the menu so the result and the options stand out.
-            spriteBatch.Draw(tableTexture, tableRect, null, new Color(tableColor.R, tableColor.G, tableColor.B, 50), 0, tableO, SpriteEffects.None, 0);
-            spriteBatch.Draw(tableLines, tableRect, null, new Color(lineColor.R, lineColor.G, lineColor.B, 50), 0, tableO, SpriteEffects.None, 0);
+            spriteBatch.Draw(tableTexture, tableRect, null, new Color(tableColor.R, tableColor.G, tableColor.B, (byte)50), 0, tableO, SpriteEffects.None, 0);
+            spriteBatch.Draw(tableLines, tableRect, null, new Color(lineColor.R, lineColor.G, lineColor.B, (byte)50), 0, tableO, SpriteEffects.None, 0);
             spriteBatch.DrawString(font4, whoWon, new Vector2(tableRect.Left + tableRect.Width / 2 - font4.MeasureString(whoWon).X / 2, tableRect.Top), Color.White);
             // Each item is drawn plain only when it is not selected. The selected item is drawn
             // after the button hint, scaled 1.5 and 6 pixels higher, so the larger text stays

@@ -8,7 +8,6 @@ using FarseerGames.FarseerPhysics;
 using FarseerGames.FarseerPhysics.Collisions;
 using FarseerGames.FarseerPhysics.Dynamics;
 using FarseerGames.FarseerPhysics.Factories;
-using Microsoft.Xna.Framework.Storage;
 
 namespace Foosball
 {

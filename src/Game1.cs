@@ -6,12 +6,10 @@ using Microsoft.Xna.Framework.Audio;
 using Microsoft.Xna.Framework.Graphics;
 using Microsoft.Xna.Framework.GamerServices;
 using Microsoft.Xna.Framework.Input;
-using Storage;
 using FarseerGames.FarseerPhysics;
 using FarseerGames.FarseerPhysics.Collisions;
 using FarseerGames.FarseerPhysics.Dynamics;
 using FarseerGames.FarseerPhysics.Factories;
-using FarseerGames.FarseerPhysics.Mathematics;
 #endregion
 namespace Foosball
 {
@@ -308,7 +306,7 @@ namespace Foosball
             _frameCounter++;
             debugText = _frameRate.ToString("0000") + " fps\n";
             //Begin
-            spriteBatch.Begin(SpriteBlendMode.AlphaBlend);
+            spriteBatch.Begin(SpriteSortMode.Deferred, BlendState.NonPremultiplied);
             //Draw MenuStuff
             if (gameMode == "splashScreen") { DrawSplashScreen(); }
             if (gameMode == "startMenuExit") { DrawStartMenuExit();}
