@@ -136,14 +136,14 @@ namespace FarseerGames.FarseerPhysics.Dynamics
     public class Body
     {
         public Vector2 Position;
-        public float Rotation;
+        internal float Rotation;
         public Vector2 LinearVelocity;
-        public float AngularVelocity;
+        internal float AngularVelocity;
         public bool Enabled = true;
         public bool IsStatic;
         /// <summary>False: contacts do not move the body, while ApplyForce still drives it.</summary>
         public bool ReactsToAppliedForce = true;
-        public float Mass;
+        internal float Mass;
         public float MomentOfInertia;
         public float LinearDragCoefficient = 0.001f;
         public float RotationalDragCoefficient = 0.001f;
