@@ -18,7 +18,7 @@ namespace Foosball.Tests
         [Fact]
         public void AWallHitThrowsSparksAtTheBallThatDieOut()
         {
-            using var h = GameHarness.InPractice();
+            var h = GameHarness.InPractice();
             Rectangle table = h.Get<Rectangle>("tableRect");
             Body ball = h.Get<Body>("ballBody");
             ball.ResetDynamics();
@@ -36,7 +36,7 @@ namespace Foosball.Tests
         [Fact]
         public void AFastBallTrailsSmokeAndAGoalBursts()
         {
-            using var h = GameHarness.InPractice();
+            var h = GameHarness.InPractice();
             Assert.NotEmpty(Live(h, "smokeTrail"));
             Rectangle table = h.Get<Rectangle>("tableRect");
             Body ball = h.Get<Body>("ballBody");

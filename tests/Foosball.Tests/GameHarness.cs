@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Concurrent;
+using System.Collections.Generic;
 using System.Reflection;
 using System.Runtime.ExceptionServices;
 using System.Threading;
@@ -14,17 +15,15 @@ namespace Foosball.Tests
 {
     /// <summary>
     /// Starts Game1 as Program does (a fresh launch: nobody signed in, an unpaid trial), then
-    /// steps it as the fixed 5 ms time step does, one Update and one Draw a step, with pad input
-    /// from the controller stand-in. Every game runs on one thread of its own, as MonoGame's
-    /// graphics want.
+    /// steps it as the fixed 5 ms time step does, with pad input from the controller stand-in.
+    /// Every game runs on one thread, as MonoGame's graphics want. Games are never disposed:
+    /// disposing one shuts MonoGame's sound down for the whole process, so each stays held, out
+    /// of the finalizer's reach, while the next test starts a game of its own.
     /// </summary>
-    public sealed class GameHarness : IDisposable
+    public sealed class GameHarness
     {
         static readonly BlockingCollection<Action> work = new BlockingCollection<Action>();
-        static readonly Thread gameThread = StartGameThread();
-        // Held so that no finalizer disposes an old game: that would shut MonoGame's sound and
-        // window down under the next test's game.
-        static readonly System.Collections.Generic.List<Game1> started = new System.Collections.Generic.List<Game1>();
+        static readonly List<Game1> started = new List<Game1>();
         static readonly TimeSpan Step = TimeSpan.FromMilliseconds(5);
         static readonly MethodInfo update = typeof(Game1).GetMethod("Update", BindingFlags.Instance | BindingFlags.NonPublic);
         static readonly MethodInfo draw = typeof(Game1).GetMethod("Draw", BindingFlags.Instance | BindingFlags.NonPublic);
@@ -72,7 +71,7 @@ namespace Foosball.Tests
             });
         }
 
-        static Thread StartGameThread()
+        static GameHarness()
         {
             var thread = new Thread(() =>
             {
@@ -81,7 +80,6 @@ namespace Foosball.Tests
             });
             thread.IsBackground = true;
             thread.Start();
-            return thread;
         }
 
         static void OnGameThread(Action action)
@@ -186,14 +184,6 @@ namespace Foosball.Tests
             Tap(Buttons.Start);
             Tap(Buttons.Start);
             Assert.Equal("mainMenu", Mode);
-        }
-
-        /// <summary>
-        /// The game is left undisposed: disposing a game shuts MonoGame's sound down for the
-        /// whole process, and the next test starts a game of its own.
-        /// </summary>
-        public void Dispose()
-        {
         }
     }
 }

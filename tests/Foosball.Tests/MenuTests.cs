@@ -17,7 +17,7 @@ namespace Foosball.Tests
         [Fact]
         public void SplashFadesInAndOutThenShowsTheStartMenu()
         {
-            using var h = new GameHarness();
+            var h = new GameHarness();
             Assert.Equal("splashScreen", h.Mode);
             h.RunFor(2000);
             Assert.InRange(h.Get<Color>("splashColor").R, 120, 135);
@@ -32,7 +32,7 @@ namespace Foosball.Tests
         [Fact]
         public void APressSkipsTheSplash()
         {
-            using var h = new GameHarness();
+            var h = new GameHarness();
             h.RunFor(500);
             h.Tap(Buttons.A);
             Assert.Equal("startMenu", h.Mode);
@@ -41,7 +41,7 @@ namespace Foosball.Tests
         [Fact]
         public void StartSignsInFirstThenOpensTheMainMenu()
         {
-            using var h = new GameHarness();
+            var h = new GameHarness();
             h.Tap(Buttons.A);
             h.Tap(Buttons.Start);
             Assert.Equal("startMenu", h.Mode);
@@ -53,7 +53,7 @@ namespace Foosball.Tests
         [Fact]
         public void StartMenuExitScreenReturnsOnNoAndQuitsOnYes()
         {
-            using var h = new GameHarness();
+            var h = new GameHarness();
             h.Tap(Buttons.A);
             h.Tap(Buttons.B);
             Assert.Equal("startMenuExit", h.Mode);
@@ -69,7 +69,7 @@ namespace Foosball.Tests
         [Fact]
         public void MainMenuOpensEachRowAndLocksTwoPlayerInTheTrial()
         {
-            using var h = new GameHarness();
+            var h = new GameHarness();
             h.ToMainMenu();
             h.Tap(Buttons.A);
             Assert.Equal("practiceMenu", h.Mode);
@@ -91,20 +91,9 @@ namespace Foosball.Tests
         }
 
         [Fact]
-        public void TheFullGameOpensTwoPlayer()
-        {
-            using var h = new GameHarness(trial: false);
-            h.ToMainMenu();
-            h.Down();
-            h.Down();
-            h.Tap(Buttons.A);
-            Assert.Equal("multiplayerStartMenu", h.Mode);
-        }
-
-        [Fact]
         public void MainMenuExitScreenReturnsOnNoAndBAndQuitsOnYes()
         {
-            using var h = new GameHarness();
+            var h = new GameHarness();
             h.ToMainMenu();
             for (int row = 1; row < 5; row++)
                 h.Down();
@@ -125,7 +114,7 @@ namespace Foosball.Tests
         [Fact]
         public void DPadStepsThroughTheFourteenSurfacesAndWraps()
         {
-            using var h = new GameHarness();
+            var h = new GameHarness();
             h.ToMainMenu();
             var first = h.Get<Texture2D>("tableTexture");
             h.RunFor(210);

@@ -41,7 +41,7 @@ namespace Foosball.Tests
         [Fact]
         public void PracticeServesScoresAndPausesOnStart()
         {
-            using var h = new GameHarness();
+            var h = new GameHarness();
             h.ToMainMenu();
             h.Tap(Buttons.A);
             h.Tap(Buttons.A);
@@ -63,7 +63,7 @@ namespace Foosball.Tests
         [Fact]
         public void PlayPausesWhenTheWindowLosesFocusOrThePadGoes()
         {
-            using var h = GameHarness.InPractice();
+            var h = GameHarness.InPractice();
             h.Focus(false);
             h.Run(1);
             h.Focus(true);
@@ -78,7 +78,7 @@ namespace Foosball.Tests
         [Fact]
         public void AResumesRowTwoRestartsAndRowThreeLeavesThePracticePauseMenu()
         {
-            using var h = GameHarness.InPractice();
+            var h = GameHarness.InPractice();
             h.Set("p1Score", 3);
             h.Tap(Buttons.Start);
             h.Down();
@@ -95,7 +95,7 @@ namespace Foosball.Tests
         [Fact]
         public void ARaisedRodLetsTheBallPassAndALoweredOneSendsItBack()
         {
-            using var h = GameHarness.InPractice();
+            var h = GameHarness.InPractice();
             h.RunFor(300);
             Body rod = h.Get<Body>("r2BBody");
             Body ball = Ball(h);
@@ -119,7 +119,7 @@ namespace Foosball.Tests
         [Fact]
         public void ASlowBallIsPushedOnAfterTheServe()
         {
-            using var h = GameHarness.InPractice();
+            var h = GameHarness.InPractice();
             Rectangle table = h.Get<Rectangle>("tableRect");
             Body ball = Ball(h);
             ball.ResetDynamics();
@@ -136,7 +136,7 @@ namespace Foosball.Tests
         [Fact]
         public void SinglePlayerLocksTheTrialRowsAndPlaysAgainstTheComputer()
         {
-            using var h = new GameHarness();
+            var h = new GameHarness();
             h.ToMainMenu();
             h.Down();
             h.Tap(Buttons.A);
@@ -175,7 +175,7 @@ namespace Foosball.Tests
         [Fact]
         public void AGoalInEachPocketScoresThatSideAndHandsTheServeOver()
         {
-            using var h = SinglePlayer();
+            var h = SinglePlayer();
             h.Serve(new Vector2(0.2f, 1));
             ShootAt(h, leftGoal: false);
             h.RunFor(300);
@@ -191,7 +191,7 @@ namespace Foosball.Tests
         [Fact]
         public void TheGameEndsAtMaxPointsAndPlayAgainStartsAfresh()
         {
-            using var h = SinglePlayer();
+            var h = SinglePlayer();
             h.Serve(new Vector2(0.2f, 1));
             h.Set("p1Score", 9);
             ShootAt(h, leftGoal: false);
@@ -206,7 +206,7 @@ namespace Foosball.Tests
         [Fact]
         public void TwoPlayersJoinServeAndPlayToTheWinMenu()
         {
-            using var h = new GameHarness(trial: false);
+            var h = new GameHarness(trial: false);
             h.ToMainMenu();
             h.Down();
             h.Down();
@@ -237,7 +237,7 @@ namespace Foosball.Tests
         [Fact]
         public void TheComputerPlaysBothSidesOfACpuBattleToItsWinMenu()
         {
-            using var h = new GameHarness();
+            var h = new GameHarness();
             h.ToMainMenu();
             for (int row = 1; row < 4; row++)
                 h.Down();
