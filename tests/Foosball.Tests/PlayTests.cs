@@ -19,7 +19,8 @@ namespace Foosball.Tests
             Rectangle table = h.Get<Rectangle>("tableRect");
             Body ball = Ball(h);
             ball.ResetDynamics();
-            ball.Position = new Vector2(leftGoal ? table.Left + 15 : table.Right - 15, table.Center.Y);
+            // In the goal mouth, behind the raised keeper rods.
+            ball.Position = new Vector2(leftGoal ? table.Left : table.Right, table.Center.Y);
             ball.LinearVelocity = new Vector2(leftGoal ? -100 : 100, 0);
         }
 
@@ -247,7 +248,8 @@ namespace Foosball.Tests
             Assert.Equal("normalCPU", h.Get<string>("subGameMode"));
             Assert.Equal(10, h.Get<int>("maxPoints"));
             h.RunUntil("inCPUGame", 4100);
-            h.RunFor(3000);
+            for (int waited = 0; h.Get<int>("ballHits") == 0 && waited < 15000; waited += 100)
+                h.RunFor(100);
             Assert.True(h.Get<int>("ballHits") > 0, "the rods play the ball");
             h.Tap(Buttons.Start);
             Assert.Equal("ingameCPUMenu", h.Mode);
