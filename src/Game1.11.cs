@@ -405,14 +405,11 @@ namespace Foosball
             //Tegning af pointsene
             spriteBatch.DrawString(font2, p1Score.ToString("000"), new Vector2(tableRect.Left + 2, tableRect.Top - 30), Color.White);
             spriteBatch.DrawString(font2, p2Score.ToString("000"), new Vector2(tableRect.Right - 45, tableRect.Top - 30), Color.White);
-            // These labels test the singleplayer serving modes, but the modes this game sets are
-            // p1CPUServing and p2CPUServing. So while serving in this mode the labels are not
-            // drawn.
-            if (gameMode == "p1SingleplayerServing")
+            if (gameMode == "p1CPUServing")
             {
                 spriteBatch.DrawString(font3, "Player 1's Serve", new Vector2(tableRect.Left + tableRect.Width / 2, tableRect.Bottom + 4), Color.White);
             }
-            if (gameMode == "p2SingleplayerServing")
+            if (gameMode == "p2CPUServing")
             {
                 spriteBatch.DrawString(font3, "Player 2's Serve", new Vector2(tableRect.Left + tableRect.Width / 2, tableRect.Top - 30), Color.White);
             }

@@ -77,6 +77,7 @@ namespace Foosball
                 // the centre then still plays from in front, and its X offset pans left or right.
                 listener1.Position = new Vector3(tableRect.Left + tableRect.Width / 2, tableRect.Top + tableRect.Height / 2, -100);
                 soundBank.PlayCue("playerHit1", listener1, emitter1);               
+                isBallHit = false;
             }
 
             // The second player's rods are checked only outside practice mode. In practice, only

@@ -277,10 +277,10 @@ namespace Foosball
         }
         
         void HandlePracticeGame(GameTime gameTime) {
-            // When the window loses focus, the mode in play is saved in lastGameMode before the
-            // game switches to the pause menu. Resume depends on that value to return to the right
-            // mode.
-            if (!IsActive) {
+            // When the window loses focus or the pad goes, the mode in play is saved in
+            // lastGameMode before the game switches to the pause menu. Resume depends on that
+            // value to return to the right mode.
+            if (!IsActive || !player1s.IsConnected) {
                 if (ballRollSlow.IsPlaying) {
                     ballRollSlow.Pause();
                 }

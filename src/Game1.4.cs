@@ -306,7 +306,7 @@ namespace Foosball
                 ballBody.ClearTorque();
                 ballBody.ClearImpulse();
 
-                int dir = (int)(rand.NextDouble() * 4) - 5;
+                int dir = (int)(rand.NextDouble() * 4) - 2;
                 if (dir >= 0)
                 {
                     // X magnitude is 40000 to 90000. Y is -30000 to 30000.

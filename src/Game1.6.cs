@@ -48,9 +48,9 @@ namespace Foosball
         }
         void HandleSingleplayerGame(GameTime gameTime)
         {
-            // Losing window focus pauses the rolling sound and switches to the in-game menu. The
-            // current mode is saved first so the menu can go back to it.
-            if (!this.IsActive)
+            // Losing window focus or the pad pauses the rolling sound and switches to the in-game
+            // menu. The current mode is saved first so the menu can go back to it.
+            if (!this.IsActive || !player1s.IsConnected)
             {
                 if (ballRollSlow.IsPlaying)
                     ballRollSlow.Pause();
@@ -58,8 +58,7 @@ namespace Foosball
                 sounds.SetVolume(0.75f);
                 gameMode = "ingameSingleplayerMenu";
             }
-            // A disconnected player-one pad also opens the menu, but lastGameMode is not updated
-            // on this path.
+            // A disconnected player-one pad also opens the menu.
             if (!player1s.IsConnected)
                 gameMode = "ingameSingleplayerMenu";
 

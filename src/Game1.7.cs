@@ -40,14 +40,14 @@ namespace Foosball
                 }
             }
             
-            // Here the scale runs the other way from pro mode: "easy" gets the largest multipliers
-            // (2.3 and 2) and "hard" the smallest (0.8 and 0.7).
+            // The same scale as pro mode: "easy" gets the smallest multipliers (0.8 and 0.7) and
+            // "hard" the largest (2.3 and 2).
             if (subGameMode == "normalSingleplayer")
             {
                 if (difficulty == "easy")
                 {
-                    multiplier1 = 2.3f;
-                    multiplier2 = 2f;
+                    multiplier1 = 0.8f;
+                    multiplier2 = 0.7f;
                 }
                 if (difficulty == "medium")
                 {
@@ -56,8 +56,8 @@ namespace Foosball
                 }
                 if (difficulty == "hard")
                 {
-                    multiplier1 = 0.8f;
-                    multiplier2 = 0.7f;
+                    multiplier1 = 2.3f;
+                    multiplier2 = 2f;
                 }
             }
             

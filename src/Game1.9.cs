@@ -16,7 +16,7 @@ namespace Foosball
         // a stalled ball gets pushed toward the nearer goal side
         void HandleMultiplayerGame(GameTime gameTime)
         {
-            if (!this.IsActive)
+            if (!this.IsActive || !player1s.IsConnected || !player2s.IsConnected)
             {
                 // rolling sound
                 if (ballRollSlow.IsPlaying)

@@ -466,7 +466,8 @@ namespace Foosball
                     // moves on to the main menu.
                     if (player1 == null)
                     {
-                        Guide.ShowSignIn(1, false);
+                        if (!Guide.IsVisible)
+                            Guide.ShowSignIn(1, false);
                         gameMode = "startMenu";
                     }
                     else

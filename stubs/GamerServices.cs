@@ -10,6 +10,12 @@ namespace Microsoft.Xna.Framework.GamerServices
         /// <summary>True (unpaid) unless a test sets it.</summary>
         public static bool IsTrialMode { get; set; } = true;
 
+        /// <summary>Whether the guide is open: never, as this sign-in ends at once.</summary>
+        public static bool IsVisible
+        {
+            get { return false; }
+        }
+
         /// <summary>Signs a local profile in on each of the first paneCount pads.</summary>
         public static void ShowSignIn(int paneCount, bool onlineOnly)
         {

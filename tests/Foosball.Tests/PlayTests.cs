@@ -1,6 +1,7 @@
 using System.Reflection;
 using FarseerGames.FarseerPhysics.Dynamics;
 using Microsoft.Xna.Framework;
+using Microsoft.Xna.Framework.Audio;
 using Microsoft.Xna.Framework.Input;
 using Xunit;
 
@@ -22,6 +23,28 @@ namespace Foosball.Tests
             // In the goal mouth, behind the raised keeper rods.
             ball.Position = new Vector2(leftGoal ? table.Left : table.Right, table.Center.Y);
             ball.LinearVelocity = new Vector2(leftGoal ? -100 : 100, 0);
+        }
+
+        /// <summary>Rolls the ball slowly at a man from 60 units to its right.</summary>
+        static void RollAt(Body ball, Body rod)
+        {
+            ball.ResetDynamics();
+            ball.Position = rod.Position + new Vector2(60, 0);
+            ball.LinearVelocity = new Vector2(-60, 0);
+        }
+
+        /// <summary>The pad goes in play: the game pauses with the rolling sound; the pad comes
+        /// back and B resumes the play it left.</summary>
+        static void PadGoesAndComesBack(GameHarness h, PlayerIndex pad, string pauseMenu)
+        {
+            string playing = h.Mode;
+            GamePad.SetState(pad, new GamePadState());
+            h.Run(1);
+            Assert.Equal(pauseMenu, h.Mode);
+            Assert.True(h.Get<Cue>("ballRollSlow").IsPaused, "the rolling sound pauses");
+            h.Pad(pad);
+            h.Tap(Buttons.B);
+            Assert.Equal(playing, h.Mode);
         }
 
         /// <summary>Main menu, Single Player, Pro, Easy, 10 points.</summary>
@@ -62,18 +85,16 @@ namespace Foosball.Tests
         }
 
         [Fact]
-        public void PlayPausesWhenTheWindowLosesFocusOrThePadGoes()
+        public void PlayPausesWhenThePadGoesOrTheWindowLosesFocusAndResumes()
         {
             var h = GameHarness.InPractice();
+            PadGoesAndComesBack(h, PlayerIndex.One, "ingamePracticeMenu");
             h.Focus(false);
             h.Run(1);
             h.Focus(true);
             Assert.Equal("ingamePracticeMenu", h.Mode);
             h.Tap(Buttons.A);
             Assert.Equal("inPracticeGame", h.Mode);
-            GamePad.SetState(PlayerIndex.One, new GamePadState());
-            h.Run(1);
-            Assert.Equal("ingamePracticeMenu", h.Mode);
         }
 
         [Fact]
@@ -101,17 +122,13 @@ namespace Foosball.Tests
             Body rod = h.Get<Body>("r2BBody");
             Body ball = Ball(h);
 
-            ball.ResetDynamics();
-            ball.Position = rod.Position + new Vector2(60, 0);
-            ball.LinearVelocity = new Vector2(-60, 0);
+            RollAt(ball, rod);
             h.RunFor(300);
             Assert.True(ball.Position.X < rod.Position.X - 20, "the ball passes the raised rod");
 
             h.Pad(PlayerIndex.One, rightTrigger: 1);
             h.RunFor(300);
-            ball.ResetDynamics();
-            ball.Position = rod.Position + new Vector2(60, 0);
-            ball.LinearVelocity = new Vector2(-60, 0);
+            RollAt(ball, rod);
             h.RunFor(300);
             Assert.True(ball.LinearVelocity.X > 0, "the lowered rod sends the ball back");
             Assert.True(ball.Position.X > rod.Position.X);
@@ -167,10 +184,60 @@ namespace Foosball.Tests
             Assert.Equal("inSingleplayerGame", h.Mode);
             h.RunFor(200);
             Assert.NotEqual(computerRod, h.Get<Body>("r3BBody").Position);
+            PadGoesAndComesBack(h, PlayerIndex.One, "ingameSingleplayerMenu");
             h.Tap(Buttons.Start);
             Assert.Equal("ingameSingleplayerMenu", h.Mode);
             h.Tap(Buttons.B);
             Assert.Equal("inSingleplayerGame", h.Mode);
+        }
+
+        [Fact]
+        public void AFreshRodHitOutsidePracticeCountsOnce()
+        {
+            var h = SinglePlayer();
+            h.Serve(new Vector2(0.2f, 1));
+            h.Pad(PlayerIndex.One, rightTrigger: 1);
+            h.RunFor(300);
+            Body rod = h.Get<Body>("r2BBody");
+            Body ball = Ball(h);
+            RollAt(ball, rod);
+            int hits = h.Get<int>("ballHits");
+            for (int waited = 0; h.Get<int>("ballHits") == hits && waited < 1000; waited += 5)
+                h.Run(1);
+            Assert.Equal(hits + 1, h.Get<int>("ballHits"));
+        }
+
+        /// <summary>How far the computer's rod 3 travels in 300 ms toward a still ball, in a
+        /// normal single-player game (the trial lifted) at the given difficulty row.</summary>
+        static float ComputerRodTravel(int difficultyRow)
+        {
+            var h = new GameHarness(trial: false);
+            h.ToMainMenu();
+            h.Down();
+            h.Tap(Buttons.A);
+            h.Tap(Buttons.A);
+            for (int row = 1; row < difficultyRow; row++)
+                h.Down();
+            h.Tap(Buttons.A);
+            h.Tap(Buttons.A);
+            Assert.Equal("normalSingleplayer", h.Get<string>("subGameMode"));
+            h.Serve(new Vector2(0.2f, 1));
+            Rectangle table = h.Get<Rectangle>("tableRect");
+            Body rod = h.Get<Body>("r3ABody");
+            Body ball = Ball(h);
+            ball.ResetDynamics();
+            ball.Position = new Vector2(table.Left + table.Width / 3 + 10, rod.Position.Y + 80);
+            float start = rod.Position.Y;
+            h.RunFor(300);
+            return System.Math.Abs(rod.Position.Y - start);
+        }
+
+        [Fact]
+        public void TheComputerTracksTheBallFasterAsTheNormalDifficultyRises()
+        {
+            float easy = ComputerRodTravel(1);
+            float hard = ComputerRodTravel(3);
+            Assert.True(easy > 0 && easy < hard, $"easy {easy}, hard {hard}");
         }
 
         [Fact]
@@ -225,6 +292,7 @@ namespace Foosball.Tests
             Assert.Equal("p2MultiplayerServing", h.Mode);
             h.Serve(new Vector2(0.2f, 1), PlayerIndex.Two);
             Assert.Equal("inMultiplayerGame", h.Mode);
+            PadGoesAndComesBack(h, PlayerIndex.Two, "ingameMultiplayerMenu");
             h.Tap(Buttons.Start);
             Assert.Equal("ingameMultiplayerMenu", h.Mode);
             h.Tap(Buttons.A);
