@@ -24,145 +24,144 @@ namespace Foosball
         /// <param name="gameTime"></param>
         private void HandleCPURodMovements(GameTime gameTime)
         {
-            // Each vector is the force request for one rod group: v11 for the r1 rod, v12 for r2,
-            // v22 for r3 and v21 for r4. Y steers the rod toward the ball and X is the kick, which
-            // stays 0 unless the ball is in range.
-            Vector2 v11 = Vector2.Zero, v12 = Vector2.Zero, v21 = Vector2.Zero, v22 = Vector2.Zero;
-            // multiplier scales kick strength and multiplier2 scales how hard the rods chase the
-            // ball in Y. Any subGameMode other than the two below keeps both at 1.
-            float multiplier = 1.0f;
-            float multiplier2 = 1.0f;
+            // Each vector is the force request for one rod group. Y steers the rod toward the ball
+            // and X is the kick, which stays 0 unless the ball is in range.
+            Vector2 r1Force = Vector2.Zero, r2Force = Vector2.Zero, r4Force = Vector2.Zero, r3Force = Vector2.Zero;
+            // kickMultiplier scales kick strength and trackingMultiplier scales how hard the rods
+            // chase the ball in Y. Any subGameMode other than the two below keeps both at 1.
+            float kickMultiplier = 1.0f;
+            float trackingMultiplier = 1.0f;
             // A normal CPU kicks at base strength but tracks 3 times harder. A pro CPU kicks 4
             // times harder and tracks 8 times harder.
-            if (subGameMode == "normalCPU") { multiplier = 1.0f; multiplier2 = 3.0f; }
-            if (subGameMode == "proCPU") { multiplier = 4.0f; multiplier2 = 8.0f; }
+            if (subGameMode == "normalCPU") { kickMultiplier = 1.0f; trackingMultiplier = 3.0f; }
+            if (subGameMode == "proCPU") { kickMultiplier = 4.0f; trackingMultiplier = 8.0f; }
 
             // Define the CPU movements for attackers and blockers, scaled by the CPU difficulty modes
             // Rods 1's AI movements
             if (ballBody.Position.Y >= tableRect.Top + tableRect.Height / 2 && ballBody.Position.Y > r2BBody.Position.Y)
-                v12 = new Vector2(0,
-                    (ballBody.Position.Y - r2ABody.Position.Y) * 3.0f * multiplier2);
+                r2Force = new Vector2(0,
+                    (ballBody.Position.Y - r2ABody.Position.Y) * 3.0f * trackingMultiplier);
             // The two-figure rods split the table at half height. For a table with Top 0 and
             // Height 600 the split is Y = 300. Below it the rod aligns r2A with the ball, above it
             // r2B. The sign flips with which side of the other figure the ball is on.
             if (ballBody.Position.Y >= tableRect.Top + tableRect.Height / 2 && ballBody.Position.Y < r2BBody.Position.Y)
-                v12 = new Vector2(0,
-                    -(ballBody.Position.Y - r2ABody.Position.Y) * 3.0f * multiplier2);
+                r2Force = new Vector2(0,
+                    -(ballBody.Position.Y - r2ABody.Position.Y) * 3.0f * trackingMultiplier);
             if (ballBody.Position.Y < tableRect.Top + tableRect.Height / 2 && ballBody.Position.Y < r2ABody.Position.Y)
-                v12 = new Vector2(0,
-                    (ballBody.Position.Y - r2BBody.Position.Y) * 3.0f * multiplier2);
+                r2Force = new Vector2(0,
+                    (ballBody.Position.Y - r2BBody.Position.Y) * 3.0f * trackingMultiplier);
             if (ballBody.Position.Y < tableRect.Top + tableRect.Height / 2 && ballBody.Position.Y > r2ABody.Position.Y)
-                v12 = new Vector2(0,
-                    -(ballBody.Position.Y - r2BBody.Position.Y) * 3.0f * multiplier2);
+                r2Force = new Vector2(0,
+                    -(ballBody.Position.Y - r2BBody.Position.Y) * 3.0f * trackingMultiplier);
             // Kick window: the ball must be 10 to 60 units in front of a figure in X and within 20
-            // in Y. v12.X then becomes 40000 (normal) or 160000 (pro).
+            // in Y. r2Force.X then becomes 40000 (normal) or 160000 (pro).
             if (ballBody.Position.X - r2ABody.Position.X < 60 && ballBody.Position.X - r2ABody.Position.X > 10 && System.Math.Abs(ballBody.Position.Y - r2ABody.Position.Y) < 20)
-                v12.X = 40000.0f * multiplier;
+                r2Force.X = 40000.0f * kickMultiplier;
             if (ballBody.Position.X - r2BBody.Position.X < 60 && ballBody.Position.X - r2BBody.Position.X > 10 && System.Math.Abs(ballBody.Position.Y - r2BBody.Position.Y) < 20)
-                v12.X = 40000.0f * multiplier;
+                r2Force.X = 40000.0f * kickMultiplier;
 
             // Ball in player 2's bottom half and past middle point of rod
             if (ballBody.Position.Y <= tableRect.Top + tableRect.Height / 3 && ballBody.Position.Y > r1BBody.Position.Y)
-                v11 = new Vector2(0,
-                    -(ballBody.Position.Y - r1ABody.Position.Y) * 10.0f * multiplier2);
+                r1Force = new Vector2(0,
+                    -(ballBody.Position.Y - r1ABody.Position.Y) * 10.0f * trackingMultiplier);
             // Ball in player 2's bottom half and past middle point of rod
             if (ballBody.Position.Y <= tableRect.Top + tableRect.Height / 3 && ballBody.Position.Y < r1BBody.Position.Y)
-                v11 = new Vector2(0,
-                    (ballBody.Position.Y - r1ABody.Position.Y) * 10.0f * multiplier2);
+                r1Force = new Vector2(0,
+                    (ballBody.Position.Y - r1ABody.Position.Y) * 10.0f * trackingMultiplier);
             // Ball in player 2's middle section and past middle point of rod
             if (ballBody.Position.Y < tableRect.Bottom - tableRect.Height / 3 && ballBody.Position.Y > tableRect.Top + tableRect.Height / 3 &&
                 ballBody.Position.Y > r1CBody.Position.Y)
-                v11 = new Vector2(0,
-                    -(ballBody.Position.Y - r1BBody.Position.Y) * 3.0f * multiplier2);
+                r1Force = new Vector2(0,
+                    -(ballBody.Position.Y - r1BBody.Position.Y) * 3.0f * trackingMultiplier);
             // Ball in player 2's middle section and not past middle point of rod
             if (ballBody.Position.Y < tableRect.Bottom - tableRect.Height / 3 && ballBody.Position.Y > tableRect.Top + tableRect.Height / 3 &&
                 ballBody.Position.Y < r1CBody.Position.Y)
-                v11 = new Vector2(0,
-                    (ballBody.Position.Y - r1BBody.Position.Y) * 3.0f * multiplier2);
+                r1Force = new Vector2(0,
+                    (ballBody.Position.Y - r1BBody.Position.Y) * 3.0f * trackingMultiplier);
             // Ball below player 1's middle focus
             if (ballBody.Position.Y >= tableRect.Bottom - tableRect.Height / 3 && ballBody.Position.Y < r1BBody.Position.Y)
-                v11 = new Vector2(0,
-                    -(ballBody.Position.Y - r1CBody.Position.Y) * 10.0f * multiplier2);
+                r1Force = new Vector2(0,
+                    -(ballBody.Position.Y - r1CBody.Position.Y) * 10.0f * trackingMultiplier);
             // Ball above player 1's middle focus
             if (ballBody.Position.Y >= tableRect.Bottom - tableRect.Height / 3 && ballBody.Position.Y > r1BBody.Position.Y)
-                v11 = new Vector2(0,
-                    (ballBody.Position.Y - r1CBody.Position.Y) * 10.0f * multiplier2);
+                r1Force = new Vector2(0,
+                    (ballBody.Position.Y - r1CBody.Position.Y) * 10.0f * trackingMultiplier);
 
             // Any of the three figures on the rod can trigger the kick, and they all set the same
             // value. Overlapping windows therefore never stack.
             if (ballBody.Position.X - r1ABody.Position.X < 60 && ballBody.Position.X - r1ABody.Position.X > 10 && System.Math.Abs(ballBody.Position.Y - r1ABody.Position.Y) < 20)
-                v11.X = 40000.0f * multiplier;
+                r1Force.X = 40000.0f * kickMultiplier;
             if (ballBody.Position.X - r1BBody.Position.X < 60 && ballBody.Position.X - r1BBody.Position.X > 10 && System.Math.Abs(ballBody.Position.Y - r1BBody.Position.Y) < 20)
-                v11.X = 40000.0f * multiplier;
+                r1Force.X = 40000.0f * kickMultiplier;
             if (ballBody.Position.X - r1CBody.Position.X < 60 && ballBody.Position.X - r1CBody.Position.X > 10 && System.Math.Abs(ballBody.Position.Y - r1CBody.Position.Y) < 20)
-                v11.X = 40000.0f * multiplier;
+                r1Force.X = 40000.0f * kickMultiplier;
 
             // Rods 2's AI movements
             if (ballBody.Position.Y >= tableRect.Top + tableRect.Height / 2 && ballBody.Position.Y > r3BBody.Position.Y)
-                v22 = new Vector2(0,
-                    (ballBody.Position.Y - r3ABody.Position.Y) * 3.0f * multiplier2);
+                r3Force = new Vector2(0,
+                    (ballBody.Position.Y - r3ABody.Position.Y) * 3.0f * trackingMultiplier);
             if (ballBody.Position.Y >= tableRect.Top + tableRect.Height / 2 && ballBody.Position.Y < r3BBody.Position.Y)
-                v22 = new Vector2(0,
-                    -(ballBody.Position.Y - r3ABody.Position.Y) * 3.0f * multiplier2);
+                r3Force = new Vector2(0,
+                    -(ballBody.Position.Y - r3ABody.Position.Y) * 3.0f * trackingMultiplier);
             if (ballBody.Position.Y < tableRect.Top + tableRect.Height / 2 && ballBody.Position.Y < r3ABody.Position.Y)
-                v22 = new Vector2(0,
-                    (ballBody.Position.Y - r3BBody.Position.Y) * 3.0f * multiplier2);
+                r3Force = new Vector2(0,
+                    (ballBody.Position.Y - r3BBody.Position.Y) * 3.0f * trackingMultiplier);
             if (ballBody.Position.Y < tableRect.Top + tableRect.Height / 2 && ballBody.Position.Y > r3ABody.Position.Y)
-                v22 = new Vector2(0,
-                    -(ballBody.Position.Y - r3BBody.Position.Y) * 3.0f * multiplier2);
+                r3Force = new Vector2(0,
+                    -(ballBody.Position.Y - r3BBody.Position.Y) * 3.0f * trackingMultiplier);
             // The r3 and r4 rods face the other way, so "in front" is measured as rod X minus ball
             // X.
             if (r3ABody.Position.X - ballBody.Position.X < 60 && r3ABody.Position.X - ballBody.Position.X > 10 && System.Math.Abs(ballBody.Position.Y - r3ABody.Position.Y) < 20)
-                v22.X = 40000.0f * multiplier;
+                r3Force.X = 40000.0f * kickMultiplier;
             if (r3BBody.Position.X - ballBody.Position.X < 60 && r3BBody.Position.X - ballBody.Position.X > 10 && System.Math.Abs(ballBody.Position.Y - r3BBody.Position.Y) < 20)
-                v22.X = 40000.0f * multiplier;
+                r3Force.X = 40000.0f * kickMultiplier;
 
             // Ball in player 1's bottom half and past middle point of rod
             if (ballBody.Position.Y <= tableRect.Top + tableRect.Height / 3 && ballBody.Position.Y > r4BBody.Position.Y)
-                v21 = new Vector2(0,
-                    -(ballBody.Position.Y - r4ABody.Position.Y) * 10.0f * multiplier2);
+                r4Force = new Vector2(0,
+                    -(ballBody.Position.Y - r4ABody.Position.Y) * 10.0f * trackingMultiplier);
             // Ball in player 1's bottom half and past middle point of rod
             if (ballBody.Position.Y <= tableRect.Top + tableRect.Height / 3 && ballBody.Position.Y < r4BBody.Position.Y)
-                v21 = new Vector2(0,
-                    (ballBody.Position.Y - r4ABody.Position.Y) * 10.0f * multiplier2);
+                r4Force = new Vector2(0,
+                    (ballBody.Position.Y - r4ABody.Position.Y) * 10.0f * trackingMultiplier);
             // Ball in player 2's middle section and past middle point of rod
             if (ballBody.Position.Y < tableRect.Bottom - tableRect.Height / 3 && ballBody.Position.Y > tableRect.Top + tableRect.Height / 3 &&
                 ballBody.Position.Y > r4CBody.Position.Y)
-                v21 = new Vector2(0,
-                    -(ballBody.Position.Y - r4BBody.Position.Y) * 3.0f * multiplier2);
+                r4Force = new Vector2(0,
+                    -(ballBody.Position.Y - r4BBody.Position.Y) * 3.0f * trackingMultiplier);
             // Ball in player 2's middle section and not past middle point of rod
             if (ballBody.Position.Y < tableRect.Bottom - tableRect.Height / 3 && ballBody.Position.Y > tableRect.Top + tableRect.Height / 3 &&
                 ballBody.Position.Y < r4CBody.Position.Y)
-                v21 = new Vector2(0,
-                    (ballBody.Position.Y - r4BBody.Position.Y) * 3.0f * multiplier2);
+                r4Force = new Vector2(0,
+                    (ballBody.Position.Y - r4BBody.Position.Y) * 3.0f * trackingMultiplier);
             // Ball below player 2's middle focus
             if (ballBody.Position.Y >= tableRect.Bottom - tableRect.Height / 3 && ballBody.Position.Y < r4BBody.Position.Y)
-                v21 = new Vector2(0,
-                    -(ballBody.Position.Y - r4CBody.Position.Y) * 10.0f * multiplier2);
+                r4Force = new Vector2(0,
+                    -(ballBody.Position.Y - r4CBody.Position.Y) * 10.0f * trackingMultiplier);
             // Ball above player 2's middle focus
             if (ballBody.Position.Y >= tableRect.Bottom - tableRect.Height / 3 && ballBody.Position.Y > r4BBody.Position.Y)
-                v21 = new Vector2(0,
-                    (ballBody.Position.Y - r4CBody.Position.Y) * 10.0f * multiplier2);
+                r4Force = new Vector2(0,
+                    (ballBody.Position.Y - r4CBody.Position.Y) * 10.0f * trackingMultiplier);
 
             // The three-figure rods use thirds of the table height, for example 200 and 400 on a
             // 600-high table. The ball's third picks which figure (A, B or C) the rod lines up
             // with.
             if (r4ABody.Position.X - ballBody.Position.X < 60 && r4ABody.Position.X - ballBody.Position.X > 10 && System.Math.Abs(ballBody.Position.Y - r4ABody.Position.Y) < 20)
-                v21.X = 40000.0f * multiplier;
+                r4Force.X = 40000.0f * kickMultiplier;
             if (r4BBody.Position.X - ballBody.Position.X < 60 && r4BBody.Position.X - ballBody.Position.X > 10 && System.Math.Abs(ballBody.Position.Y - r4BBody.Position.Y) < 20)
-                v21.X = 40000.0f * multiplier;
+                r4Force.X = 40000.0f * kickMultiplier;
             if (r4CBody.Position.X - ballBody.Position.X < 60 && r4CBody.Position.X - ballBody.Position.X > 10 && System.Math.Abs(ballBody.Position.Y - r4CBody.Position.Y) < 20)
-                v21.X = 40000.0f * multiplier;
+                r4Force.X = 40000.0f * kickMultiplier;
 
             // The first Serve mode for the CPU, starts with a random X and Y force and a fixed torque
             if (gameMode == "p1CPUServing")
             {
                 // The CPU serve for player 1 runs every frame until nextServeTime is reached.
                 // Until then the ball is held at the serve spot with zero velocity.
-                Random r = new Random();
+                Random random = new Random();
                 // Both random terms give X in 0..200000 (pushing right) and Y in -200000..0
                 // (pushing up). For example, draws of 0.5 and 0.25 give (100000, -50000).
-                Vector2 v = new Vector2(-200000.0f * (float)(r.NextDouble() * -1), -200000.0f * (float)Math.Abs((r.NextDouble() * 1)));
+                Vector2 serveForce = new Vector2(-200000.0f * (float)(random.NextDouble() * -1), -200000.0f * (float)Math.Abs((random.NextDouble() * 1)));
                 ballBody.LinearVelocity = Vector2.Zero;
 
                 // Set serve position and play a sound
@@ -173,14 +172,14 @@ namespace Foosball
                 // runs slowly.
                 if (gameTime.TotalRealTime > nextServeTime)
                 {
-                    ballBody.ApplyForce(v);
+                    ballBody.ApplyForce(serveForce);
                     // Switching to inCPUGame here lets the rod physics block below run in this
                     // same frame, because that block checks gameMode after the change.
                     gameMode = "inCPUGame";
                     // Serve volume grows with force magnitude. A force of length 120000 gives full
                     // volume, and anything stronger clamps to 1. For example, (100000, -50000) has
                     // length about 111803, which gives volume about 0.93.
-                    sounds.SetVolume(MathHelper.Clamp((v.Length() / 120000), 0, 1));
+                    sounds.SetVolume(MathHelper.Clamp((serveForce.Length() / 120000), 0, 1));
                     audioEngine.Update();
                     soundBank.PlayCue("serve1");
 
@@ -218,13 +217,13 @@ namespace Foosball
                     r1CBody.LinearVelocity.X = 0;
                 }
 
-                if (r1BBody.Position.X - r1Bo.X >= -maxSwingDist1.X && r1BBody.Position.X - r1Bo.X <= maxSwingDist1.X && v11.X != -20000)
+                if (r1BBody.Position.X - r1Bo.X >= -maxSwingDist1.X && r1BBody.Position.X - r1Bo.X <= maxSwingDist1.X && r1Force.X != -20000)
                 {
-                    // With no kick, v11.X is 0, so the rod gets -20000 and is drawn back. A kick
+                    // With no kick, r1Force.X is 0, so the rod gets -20000 and is drawn back. A kick
                     // gives +20000 in normal mode and +140000 in pro.
-                    r1ABody.ApplyForce(new Vector2(v11.X - 20000.0f, 0));
-                    r1BBody.ApplyForce(new Vector2(v11.X - 20000.0f, 0));
-                    r1CBody.ApplyForce(new Vector2(v11.X - 20000.0f, 0));
+                    r1ABody.ApplyForce(new Vector2(r1Force.X - 20000.0f, 0));
+                    r1BBody.ApplyForce(new Vector2(r1Force.X - 20000.0f, 0));
+                    r1CBody.ApplyForce(new Vector2(r1Force.X - 20000.0f, 0));
                 }
 
                 if (r1BBody.Position.Y - r1Bo.Y >= maxSwingDist1.Y)
@@ -252,16 +251,16 @@ namespace Foosball
                 // strictly inside both limits. At a limit it is applied only once.
                 if (r1BBody.Position.Y - r1Bo.Y > -maxSwingDist1.Y)
                 {
-                    r1ABody.ApplyForce(new Vector2(0, v11.Y));
-                    r1BBody.ApplyForce(new Vector2(0, v11.Y));
-                    r1CBody.ApplyForce(new Vector2(0, v11.Y));
+                    r1ABody.ApplyForce(new Vector2(0, r1Force.Y));
+                    r1BBody.ApplyForce(new Vector2(0, r1Force.Y));
+                    r1CBody.ApplyForce(new Vector2(0, r1Force.Y));
                 }
 
                 if (r1BBody.Position.Y - r1Bo.Y < maxSwingDist1.Y)
                 {
-                    r1ABody.ApplyForce(new Vector2(0, v11.Y));
-                    r1BBody.ApplyForce(new Vector2(0, v11.Y));
-                    r1CBody.ApplyForce(new Vector2(0, v11.Y));
+                    r1ABody.ApplyForce(new Vector2(0, r1Force.Y));
+                    r1BBody.ApplyForce(new Vector2(0, r1Force.Y));
+                    r1CBody.ApplyForce(new Vector2(0, r1Force.Y));
                 }
 
                 // When the rod is pulled back to within 1 unit of its rear limit, collision
@@ -298,10 +297,10 @@ namespace Foosball
 
                 // The upper bound here has an extra 1 unit of slack that the r1 rod's check does
                 // not have.
-                if (r2BBody.Position.X - r2Bo.X >= -maxSwingDist2.X && r2BBody.Position.X - r2Bo.X <= maxSwingDist2.X + 1 && v12.X != -20000)
+                if (r2BBody.Position.X - r2Bo.X >= -maxSwingDist2.X && r2BBody.Position.X - r2Bo.X <= maxSwingDist2.X + 1 && r2Force.X != -20000)
                 {
-                    r2ABody.ApplyForce(new Vector2(v12.X - 20000.0f, 0));
-                    r2BBody.ApplyForce(new Vector2(v12.X - 20000.0f, 0));
+                    r2ABody.ApplyForce(new Vector2(r2Force.X - 20000.0f, 0));
+                    r2BBody.ApplyForce(new Vector2(r2Force.X - 20000.0f, 0));
                 }
 
                 if (r2BBody.Position.Y - r2Bo.Y >= maxSwingDist2.Y)
@@ -322,14 +321,14 @@ namespace Foosball
 
                 if (r2BBody.Position.Y - r2Bo.Y > -maxSwingDist2.Y)
                 {
-                    r2ABody.ApplyForce(new Vector2(0, v12.Y));
-                    r2BBody.ApplyForce(new Vector2(0, v12.Y));
+                    r2ABody.ApplyForce(new Vector2(0, r2Force.Y));
+                    r2BBody.ApplyForce(new Vector2(0, r2Force.Y));
                 }
 
                 if (r2BBody.Position.Y - r2Bo.Y < maxSwingDist2.Y)
                 {
-                    r2ABody.ApplyForce(new Vector2(0, v12.Y));
-                    r2BBody.ApplyForce(new Vector2(0, v12.Y));
+                    r2ABody.ApplyForce(new Vector2(0, r2Force.Y));
+                    r2BBody.ApplyForce(new Vector2(0, r2Force.Y));
                 }
 
                 // The r2 rod uses the same rule as r1: no collision response while it is within 1
@@ -351,10 +350,10 @@ namespace Foosball
             // bottom, and the random push is in X -200000..0 (left) and Y 0..200000 (down).
             if (gameMode == "p2CPUServing")
             {
-                Random r = new Random();
+                Random random = new Random();
                 // For example, draws of 0.5 and 0.25 give (-100000, 50000), the mirror of the
                 // player 1 example.
-                Vector2 v = new Vector2(200000.0f * (float)(r.NextDouble() * -1), 200000.0f * (float)Math.Abs((r.NextDouble() * 1)));
+                Vector2 serveForce = new Vector2(200000.0f * (float)(random.NextDouble() * -1), 200000.0f * (float)Math.Abs((random.NextDouble() * 1)));
                 ballBody.LinearVelocity = Vector2.Zero;
 
                 // Set serve position and play a sound
@@ -364,9 +363,9 @@ namespace Foosball
                 // player 1's serve.
                 if (gameTime.TotalRealTime > nextServeTime)
                 {
-                    ballBody.ApplyForce(v);
+                    ballBody.ApplyForce(serveForce);
                     gameMode = "inCPUGame";
-                    sounds.SetVolume(MathHelper.Clamp((v.Length() / 120000), 0, 1));
+                    sounds.SetVolume(MathHelper.Clamp((serveForce.Length() / 120000), 0, 1));
                     audioEngine.Update();
                     soundBank.PlayCue("serve1");
 
@@ -396,13 +395,13 @@ namespace Foosball
                     r3BBody.LinearVelocity.X = 0;
                 }
 
-                if (r3BBody.Position.X - r3Bo.X >= -maxSwingDist2.X && r3BBody.Position.X - r3Bo.X <= maxSwingDist2.X && v22.X != -20000)
+                if (r3BBody.Position.X - r3Bo.X >= -maxSwingDist2.X && r3BBody.Position.X - r3Bo.X <= maxSwingDist2.X && r3Force.X != -20000)
                 {
                     // The force is mirrored for a rod facing the other way. Idle gives +20000,
                     // which draws the rod back toward larger X. A kick gives -20000 (normal) or
                     // -140000 (pro).
-                    r3ABody.ApplyForce(new Vector2(-v22.X + 20000.0f, 0));
-                    r3BBody.ApplyForce(new Vector2(-v22.X + 20000.0f, 0));
+                    r3ABody.ApplyForce(new Vector2(-r3Force.X + 20000.0f, 0));
+                    r3BBody.ApplyForce(new Vector2(-r3Force.X + 20000.0f, 0));
                 }
 
                 if (r3BBody.Position.Y - r3Bo.Y >= maxSwingDist2.Y)
@@ -423,14 +422,14 @@ namespace Foosball
 
                 if (r3BBody.Position.Y - r3Bo.Y > -maxSwingDist2.Y)
                 {
-                    r3ABody.ApplyForce(new Vector2(0, v22.Y));
-                    r3BBody.ApplyForce(new Vector2(0, v22.Y));
+                    r3ABody.ApplyForce(new Vector2(0, r3Force.Y));
+                    r3BBody.ApplyForce(new Vector2(0, r3Force.Y));
                 }
 
                 if (r3BBody.Position.Y - r3Bo.Y < maxSwingDist2.Y)
                 {
-                    r3ABody.ApplyForce(new Vector2(0, v22.Y));
-                    r3BBody.ApplyForce(new Vector2(0, v22.Y));
+                    r3ABody.ApplyForce(new Vector2(0, r3Force.Y));
+                    r3BBody.ApplyForce(new Vector2(0, r3Force.Y));
                 }
 
                 // The test is mirrored. Collision response is on unless r3B has moved to within 1
@@ -469,12 +468,12 @@ namespace Foosball
                     r4CBody.LinearVelocity.X = 0;
                 }
 
-                if (r4BBody.Position.X - r4Bo.X >= -maxSwingDist1.X && r4BBody.Position.X - r4Bo.X <= maxSwingDist1.X && v21.X != -20000)
+                if (r4BBody.Position.X - r4Bo.X >= -maxSwingDist1.X && r4BBody.Position.X - r4Bo.X <= maxSwingDist1.X && r4Force.X != -20000)
                 {
                     // The r4 rod mirrors the r1 rod's force: idle +20000, kick -20000 or -140000.
-                    r4ABody.ApplyForce(new Vector2(-v21.X + 20000.0f, 0));
-                    r4BBody.ApplyForce(new Vector2(-v21.X + 20000.0f, 0));
-                    r4CBody.ApplyForce(new Vector2(-v21.X + 20000.0f, 0));
+                    r4ABody.ApplyForce(new Vector2(-r4Force.X + 20000.0f, 0));
+                    r4BBody.ApplyForce(new Vector2(-r4Force.X + 20000.0f, 0));
+                    r4CBody.ApplyForce(new Vector2(-r4Force.X + 20000.0f, 0));
                 }
 
                 if (r4BBody.Position.Y - r4Bo.Y >= maxSwingDist1.Y)
@@ -499,16 +498,16 @@ namespace Foosball
 
                 if (r4BBody.Position.Y - r4Bo.Y > -maxSwingDist1.Y)
                 {
-                    r4ABody.ApplyForce(new Vector2(0, v21.Y));
-                    r4BBody.ApplyForce(new Vector2(0, v21.Y));
-                    r4CBody.ApplyForce(new Vector2(0, v21.Y));
+                    r4ABody.ApplyForce(new Vector2(0, r4Force.Y));
+                    r4BBody.ApplyForce(new Vector2(0, r4Force.Y));
+                    r4CBody.ApplyForce(new Vector2(0, r4Force.Y));
                 }
 
                 if (r4BBody.Position.Y - r4Bo.Y < maxSwingDist1.Y)
                 {
-                    r4ABody.ApplyForce(new Vector2(0, v21.Y));
-                    r4BBody.ApplyForce(new Vector2(0, v21.Y));
-                    r4CBody.ApplyForce(new Vector2(0, v21.Y));
+                    r4ABody.ApplyForce(new Vector2(0, r4Force.Y));
+                    r4BBody.ApplyForce(new Vector2(0, r4Force.Y));
+                    r4CBody.ApplyForce(new Vector2(0, r4Force.Y));
                 }
 
                 // This rule matches r3: collision response is off within 1 unit of the +X limit.
