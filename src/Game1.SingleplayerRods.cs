@@ -14,29 +14,29 @@ namespace Foosball
         /// </summary>
         private void HandleSingleplayerRodMovements(GameTime gameTime)
         {
-            Vector2 force, r1AForce, r1BForce, r3AForce, r4AForce;
-            force = r1AForce = r1BForce = r3AForce = r4AForce = Vector2.Zero;
-            // multiplier1 scales the computer's kick force and multiplier2 scales how hard it
-            // tracks the ball. Both stay 0 for any mode or difficulty not listed, so rods 3 and 4
-            // get no force at all.
-            float multiplier1 = 0f;
-            float multiplier2 = 0f;
+            Vector2 force, r1Force, r2Force, r3Force, r4Force;
+            force = r1Force = r2Force = r3Force = r4Force = Vector2.Zero;
+            // kickMultiplier scales the computer's kick force and trackingMultiplier scales how
+            // hard it tracks the ball. Both stay 0 for any mode or difficulty not listed, so rods 3
+            // and 4 get no force at all.
+            float kickMultiplier = 0f;
+            float trackingMultiplier = 0f;
             if (subGameMode == "proSingleplayer")
             {
                 if (difficulty == "easy")
                 {
-                    multiplier1 = 0.8f;
-                    multiplier2 = 0.7f;
+                    kickMultiplier = 0.8f;
+                    trackingMultiplier = 0.7f;
                 }
                 if (difficulty == "medium")
                 {
-                    multiplier1 = 1.2f;
-                    multiplier2 = .9f;
+                    kickMultiplier = 1.2f;
+                    trackingMultiplier = .9f;
                 }
                 if (difficulty == "hard")
                 {
-                    multiplier1 = 2.3f;
-                    multiplier2 = 2f;
+                    kickMultiplier = 2.3f;
+                    trackingMultiplier = 2f;
                 }
             }
             
@@ -46,18 +46,18 @@ namespace Foosball
             {
                 if (difficulty == "easy")
                 {
-                    multiplier1 = 0.8f;
-                    multiplier2 = 0.7f;
+                    kickMultiplier = 0.8f;
+                    trackingMultiplier = 0.7f;
                 }
                 if (difficulty == "medium")
                 {
-                    multiplier1 = 1.2f;
-                    multiplier2 = .9f;
+                    kickMultiplier = 1.2f;
+                    trackingMultiplier = .9f;
                 }
                 if (difficulty == "hard")
                 {
-                    multiplier1 = 2.3f;
-                    multiplier2 = 2f;
+                    kickMultiplier = 2.3f;
+                    trackingMultiplier = 2f;
                 }
             }
             
@@ -66,77 +66,77 @@ namespace Foosball
             {
                 // The trigger ranges from 0 to 1, so a full pull gives an X force of 60000. The
                 // stick's Y is negated because screen Y grows downward.
-                r1AForce = new Vector2(60000f * (player1s.Triggers.Left - 0f), -4500f * player1s.ThumbSticks.Left.Y);
-                r1BForce = new Vector2(60000f * (player1s.Triggers.Right - 0f), -7500f * player1s.ThumbSticks.Right.Y);
+                r1Force = new Vector2(60000f * (player1s.Triggers.Left - 0f), -4500f * player1s.ThumbSticks.Left.Y);
+                r2Force = new Vector2(60000f * (player1s.Triggers.Right - 0f), -7500f * player1s.ThumbSticks.Right.Y);
                 // Rod 3 tracks the ball with the man chosen by which half of the table the ball is
                 // in. In the lower half the gap is taken to r3A, in the upper half to r3B. The
-                // rod's Y force is that gap times 3 times multiplier2. For example, a 100-unit gap
-                // at multiplier2 0.9 gives 270.
+                // rod's Y force is that gap times 3 times trackingMultiplier. For example, a
+                // 100-unit gap at trackingMultiplier 0.9 gives 270.
                 if (ballBody.Position.Y >= tableRect.Top + tableRect.Height / 2 && ballBody.Position.Y > r3BBody.Position.Y)
                 {
-                    r3AForce = new Vector2(0, ((ballBody.Position.Y - r3ABody.Position.Y) * 3) * multiplier2);
+                    r3Force = new Vector2(0, ((ballBody.Position.Y - r3ABody.Position.Y) * 3) * trackingMultiplier);
                 }
                 // The four conditions compare against different men, so at exact equality none of
-                // them may match, and r3AForce then keeps its previous value or stays at zero.
+                // them may match, and r3Force then keeps its previous value or stays at zero.
                 if (ballBody.Position.Y >= tableRect.Top + tableRect.Height / 2 && ballBody.Position.Y < r3BBody.Position.Y)
                 {
-                    r3AForce = new Vector2(0, ((-ballBody.Position.Y + r3ABody.Position.Y) * 3) * multiplier2);
+                    r3Force = new Vector2(0, ((-ballBody.Position.Y + r3ABody.Position.Y) * 3) * trackingMultiplier);
                 }
                 if (ballBody.Position.Y < tableRect.Top + tableRect.Height / 2 && ballBody.Position.Y < r3ABody.Position.Y)
                 {
-                    r3AForce = new Vector2(0, ((ballBody.Position.Y - r3BBody.Position.Y) * 3) * multiplier2);
+                    r3Force = new Vector2(0, ((ballBody.Position.Y - r3BBody.Position.Y) * 3) * trackingMultiplier);
                 }
                 if (ballBody.Position.Y < tableRect.Top + tableRect.Height / 2 && ballBody.Position.Y > r3ABody.Position.Y)
                 {
-                    r3AForce = new Vector2(0, ((-ballBody.Position.Y + r3BBody.Position.Y) * 3) * multiplier2);
+                    r3Force = new Vector2(0, ((-ballBody.Position.Y + r3BBody.Position.Y) * 3) * trackingMultiplier);
                 }
                 // A kick fires when the ball is 10 to 50 units to the left of a man and within 40
                 // units vertically. The result is later turned into a swing through -(X) + 20000.
                 if ((r3ABody.Position.X - ballBody.Position.X) < 50 && (r3ABody.Position.X - ballBody.Position.X) > 10 && Math.Abs(ballBody.Position.Y - r3ABody.Position.Y) < 40)
                 {
-                    r3AForce.X = 40000 * multiplier1;
+                    r3Force.X = 40000 * kickMultiplier;
                 }
                 if ((r3BBody.Position.X - ballBody.Position.X) < 50 && (r3BBody.Position.X - ballBody.Position.X) > 10 && Math.Abs(ballBody.Position.Y - r3BBody.Position.Y) < 40)
                 {
-                    r3AForce.X = 40000 * multiplier1;
+                    r3Force.X = 40000 * kickMultiplier;
                 }
                 // Rod 4 has three men and splits the table into thirds. Each third drives its own
                 // man toward the ball, with gain 10 in the outer thirds and 3 in the middle third.
                 if (ballBody.Position.Y <= tableRect.Top + tableRect.Height / 3 && ballBody.Position.Y > r4BBody.Position.Y)
                 {
-                    r4AForce = new Vector2(0, (-(ballBody.Position.Y - r4ABody.Position.Y) * 10) * multiplier2);
+                    r4Force = new Vector2(0, (-(ballBody.Position.Y - r4ABody.Position.Y) * 10) * trackingMultiplier);
                 }
                 if (ballBody.Position.Y <= tableRect.Top + tableRect.Height / 3 && ballBody.Position.Y < r4BBody.Position.Y)
                 {
-                    r4AForce = new Vector2(0, ((ballBody.Position.Y - r4ABody.Position.Y) * 10) * multiplier2);
+                    r4Force = new Vector2(0, ((ballBody.Position.Y - r4ABody.Position.Y) * 10) * trackingMultiplier);
                 }
                 if (ballBody.Position.Y < tableRect.Bottom - (tableRect.Height / 3) && ballBody.Position.Y > tableRect.Top + tableRect.Height / 3 && ballBody.Position.Y > r4CBody.Position.Y)
                 {
-                    r4AForce = new Vector2(0, (-(ballBody.Position.Y - r4BBody.Position.Y) * 3) * multiplier2);
+                    r4Force = new Vector2(0, (-(ballBody.Position.Y - r4BBody.Position.Y) * 3) * trackingMultiplier);
                 }
                 if (ballBody.Position.Y < tableRect.Bottom - (tableRect.Height / 3) && ballBody.Position.Y > tableRect.Top + tableRect.Height / 3 && ballBody.Position.Y < r4CBody.Position.Y)
                 {
-                    r4AForce = new Vector2(0, ((ballBody.Position.Y - r4BBody.Position.Y) * 3) * multiplier2);
+                    r4Force = new Vector2(0, ((ballBody.Position.Y - r4BBody.Position.Y) * 3) * trackingMultiplier);
                 }
                 if (ballBody.Position.Y >= tableRect.Bottom - (tableRect.Height / 3) && ballBody.Position.Y < r4BBody.Position.Y)
                 {
-                    r4AForce = new Vector2(0, (-(ballBody.Position.Y - r4CBody.Position.Y) * 10) * multiplier2);
+                    r4Force = new Vector2(0, (-(ballBody.Position.Y - r4CBody.Position.Y) * 10) * trackingMultiplier);
                 }
                 if (ballBody.Position.Y >= tableRect.Bottom - (tableRect.Height / 3) && ballBody.Position.Y > r4BBody.Position.Y)
                 {
-                    r4AForce = new Vector2(0, ((ballBody.Position.Y - r4CBody.Position.Y) * 10) * multiplier2);
+                    r4Force = new Vector2(0, ((ballBody.Position.Y - r4CBody.Position.Y) * 10) * trackingMultiplier);
                 }
                 if ((r4ABody.Position.X - ballBody.Position.X) < 50 && (r4ABody.Position.X - ballBody.Position.X) > 10 && Math.Abs(ballBody.Position.Y - r4ABody.Position.Y) < 40)
                 {
-                    r4AForce.X = 40000 * multiplier1;
+                    r4Force.X = 40000 * kickMultiplier;
                 }
                 if ((r4BBody.Position.X - ballBody.Position.X) < 50 && (r4BBody.Position.X - ballBody.Position.X) > 10 && Math.Abs(ballBody.Position.Y - r4BBody.Position.Y) < 40)
                 {
-                    r4AForce.X = 40000 * multiplier1;
+                    r4Force.X = 40000 * kickMultiplier;
                 }
                 if ((r4CBody.Position.X - ballBody.Position.X) < 50 && (r4CBody.Position.X - ballBody.Position.X) > 10 && Math.Abs(ballBody.Position.Y - r4CBody.Position.Y) < 40)
                 {
-                    r4AForce.X = 40000 * multiplier1;
+                    r4Force.X = 40000 * kickMultiplier;
                 }
 
             }
@@ -144,67 +144,67 @@ namespace Foosball
             // narrows the kick window to 20 units vertically, and doubles the kick force.
             if (subGameMode == "proSingleplayer")
             {
-                r1AForce = new Vector2(120000f * (player1s.Triggers.Left - 0f), -7000f * player1s.ThumbSticks.Left.Y);
-                r1BForce = new Vector2(120000f * (player1s.Triggers.Right - 0f), -9500f * player1s.ThumbSticks.Right.Y);
+                r1Force = new Vector2(120000f * (player1s.Triggers.Left - 0f), -7000f * player1s.ThumbSticks.Left.Y);
+                r2Force = new Vector2(120000f * (player1s.Triggers.Right - 0f), -9500f * player1s.ThumbSticks.Right.Y);
                 if (ballBody.Position.Y >= tableRect.Top + tableRect.Height / 2 && ballBody.Position.Y > r3BBody.Position.Y)
                 {
-                    r3AForce = new Vector2(0, ((ballBody.Position.Y - r3ABody.Position.Y) * 15) * multiplier2);
+                    r3Force = new Vector2(0, ((ballBody.Position.Y - r3ABody.Position.Y) * 15) * trackingMultiplier);
                 }
                 if (ballBody.Position.Y >= tableRect.Top + tableRect.Height / 2 && ballBody.Position.Y < r3BBody.Position.Y)
                 {
-                    r3AForce = new Vector2(0, ((-ballBody.Position.Y + r3ABody.Position.Y) * 15) * multiplier2);
+                    r3Force = new Vector2(0, ((-ballBody.Position.Y + r3ABody.Position.Y) * 15) * trackingMultiplier);
                 }
                 if (ballBody.Position.Y < tableRect.Top + tableRect.Height / 2 && ballBody.Position.Y < r3ABody.Position.Y)
                 {
-                    r3AForce = new Vector2(0, ((ballBody.Position.Y - r3BBody.Position.Y) * 15) * multiplier2);
+                    r3Force = new Vector2(0, ((ballBody.Position.Y - r3BBody.Position.Y) * 15) * trackingMultiplier);
                 }
                 if (ballBody.Position.Y < tableRect.Top + tableRect.Height / 2 && ballBody.Position.Y > r3ABody.Position.Y)
                 {
-                    r3AForce = new Vector2(0, ((-ballBody.Position.Y + r3BBody.Position.Y) * 15) * multiplier2);
+                    r3Force = new Vector2(0, ((-ballBody.Position.Y + r3BBody.Position.Y) * 15) * trackingMultiplier);
                 }
                 if ((r3ABody.Position.X - ballBody.Position.X) < 50 && (r3ABody.Position.X - ballBody.Position.X) > 10 && Math.Abs(ballBody.Position.Y - r3ABody.Position.Y) < 20)
                 {
-                    r3AForce.X = 80000 * multiplier1;
+                    r3Force.X = 80000 * kickMultiplier;
                 }
                 if ((r3BBody.Position.X - ballBody.Position.X) < 50 && (r3BBody.Position.X - ballBody.Position.X) > 10 && Math.Abs(ballBody.Position.Y - r3BBody.Position.Y) < 20)
                 {
-                    r3AForce.X = 80000 * multiplier1;
+                    r3Force.X = 80000 * kickMultiplier;
                 }
                 if (ballBody.Position.Y <= tableRect.Top + tableRect.Height / 3 && ballBody.Position.Y > r4BBody.Position.Y)
                 {
-                    r4AForce = new Vector2(0, (-(ballBody.Position.Y - r4ABody.Position.Y) * 40) * multiplier2);
+                    r4Force = new Vector2(0, (-(ballBody.Position.Y - r4ABody.Position.Y) * 40) * trackingMultiplier);
                 }
                 if (ballBody.Position.Y <= tableRect.Top + tableRect.Height / 3 && ballBody.Position.Y < r4BBody.Position.Y)
                 {
-                    r4AForce = new Vector2(0, ((ballBody.Position.Y - r4ABody.Position.Y) * 40) * multiplier2);
+                    r4Force = new Vector2(0, ((ballBody.Position.Y - r4ABody.Position.Y) * 40) * trackingMultiplier);
                 }
                 if (ballBody.Position.Y < tableRect.Bottom - (tableRect.Height / 3) && ballBody.Position.Y > tableRect.Top + tableRect.Height / 3 && ballBody.Position.Y > r4CBody.Position.Y)
                 {
-                    r4AForce = new Vector2(0, (-(ballBody.Position.Y - r4BBody.Position.Y) * 15) * multiplier2);
+                    r4Force = new Vector2(0, (-(ballBody.Position.Y - r4BBody.Position.Y) * 15) * trackingMultiplier);
                 }
                 if (ballBody.Position.Y < tableRect.Bottom - (tableRect.Height / 3) && ballBody.Position.Y > tableRect.Top + tableRect.Height / 3 && ballBody.Position.Y < r4CBody.Position.Y)
                 {
-                    r4AForce = new Vector2(0, ((ballBody.Position.Y - r4BBody.Position.Y) * 15) * multiplier2);
+                    r4Force = new Vector2(0, ((ballBody.Position.Y - r4BBody.Position.Y) * 15) * trackingMultiplier);
                 }
                 if (ballBody.Position.Y >= tableRect.Bottom - (tableRect.Height / 3) && ballBody.Position.Y < r4BBody.Position.Y)
                 {
-                    r4AForce = new Vector2(0, (-(ballBody.Position.Y - r4CBody.Position.Y) * 40) * multiplier2);
+                    r4Force = new Vector2(0, (-(ballBody.Position.Y - r4CBody.Position.Y) * 40) * trackingMultiplier);
                 }
                 if (ballBody.Position.Y >= tableRect.Bottom - (tableRect.Height / 3) && ballBody.Position.Y > r4BBody.Position.Y)
                 {
-                    r4AForce = new Vector2(0, ((ballBody.Position.Y - r4CBody.Position.Y) * 40) * multiplier2);
+                    r4Force = new Vector2(0, ((ballBody.Position.Y - r4CBody.Position.Y) * 40) * trackingMultiplier);
                 }
                 if ((r4ABody.Position.X - ballBody.Position.X) < 50 && (r4ABody.Position.X - ballBody.Position.X) > 10 && Math.Abs(ballBody.Position.Y - r4ABody.Position.Y) < 20)
                 {
-                    r4AForce.X = 80000 * multiplier1;
+                    r4Force.X = 80000 * kickMultiplier;
                 }
                 if ((r4BBody.Position.X - ballBody.Position.X) < 50 && (r4BBody.Position.X - ballBody.Position.X) > 10 && Math.Abs(ballBody.Position.Y - r4BBody.Position.Y) < 20)
                 {
-                    r4AForce.X = 80000 * multiplier1;
+                    r4Force.X = 80000 * kickMultiplier;
                 }
                 if ((r4CBody.Position.X - ballBody.Position.X) < 50 && (r4CBody.Position.X - ballBody.Position.X) > 10 && Math.Abs(ballBody.Position.Y - r4CBody.Position.Y) < 20)
                 {
-                    r4AForce.X = 80000 * multiplier1;
+                    r4Force.X = 80000 * kickMultiplier;
                 }
             }
             // While the player is serving, the ball is held at the bottom centre with zero
@@ -288,11 +288,11 @@ namespace Foosball
                 // The rod's X force is trigger force minus 20000, so with the trigger released the
                 // rod is pushed back toward -maxSwingDist1.X. With the trigger pulled fully in
                 // normal mode, 60000 - 20000 = 40000 swings it forward.
-                if (r1BBody.Position.X - r1Bo.X >= -(maxSwingDist1.X) && r1BBody.Position.X - r1Bo.X <= maxSwingDist1.X && r1AForce.X != -20000)
+                if (r1BBody.Position.X - r1Bo.X >= -(maxSwingDist1.X) && r1BBody.Position.X - r1Bo.X <= maxSwingDist1.X && r1Force.X != -20000)
                 {
-                    r1ABody.ApplyForce(new Vector2((r1AForce.X - 20000), 0));
-                    r1BBody.ApplyForce(new Vector2((r1AForce.X - 20000), 0));
-                    r1CBody.ApplyForce(new Vector2((r1AForce.X - 20000), 0));
+                    r1ABody.ApplyForce(new Vector2((r1Force.X - 20000), 0));
+                    r1BBody.ApplyForce(new Vector2((r1Force.X - 20000), 0));
+                    r1CBody.ApplyForce(new Vector2((r1Force.X - 20000), 0));
                 }
 
                 //p1 rod swings up or down
@@ -320,15 +320,15 @@ namespace Foosball
                 // applied twice. At a limit only one of them runs.
                 if (r1BBody.Position.Y - r1Bo.Y > -maxSwingDist1.Y)
                     {
-                        r1ABody.ApplyForce(new Vector2(0, r1AForce.Y));
-                        r1BBody.ApplyForce(new Vector2(0, r1AForce.Y));
-                        r1CBody.ApplyForce(new Vector2(0, r1AForce.Y));
+                        r1ABody.ApplyForce(new Vector2(0, r1Force.Y));
+                        r1BBody.ApplyForce(new Vector2(0, r1Force.Y));
+                        r1CBody.ApplyForce(new Vector2(0, r1Force.Y));
                     }
                     if (r1BBody.Position.Y - r1Bo.Y < maxSwingDist1.Y)
                     {
-                        r1ABody.ApplyForce(new Vector2(0, r1AForce.Y));
-                        r1BBody.ApplyForce(new Vector2(0, r1AForce.Y));
-                        r1CBody.ApplyForce(new Vector2(0, r1AForce.Y));
+                        r1ABody.ApplyForce(new Vector2(0, r1Force.Y));
+                        r1BBody.ApplyForce(new Vector2(0, r1Force.Y));
+                        r1CBody.ApplyForce(new Vector2(0, r1Force.Y));
                     }
                 
 
@@ -364,10 +364,10 @@ namespace Foosball
                     r2BBody.LinearVelocity.X = 0;
                 }
                 // The upper bound here is maxSwingDist2.X + 1, unlike the other rods.
-                if (r2BBody.Position.X - r2Bo.X >= -(maxSwingDist2.X) && r2BBody.Position.X - r2Bo.X <= maxSwingDist2.X + 1 && r1BForce.X != -20000)
+                if (r2BBody.Position.X - r2Bo.X >= -(maxSwingDist2.X) && r2BBody.Position.X - r2Bo.X <= maxSwingDist2.X + 1 && r2Force.X != -20000)
                 {
-                    r2ABody.ApplyForce(new Vector2((r1BForce.X - 20000), 0));
-                    r2BBody.ApplyForce(new Vector2((r1BForce.X - 20000), 0));
+                    r2ABody.ApplyForce(new Vector2((r2Force.X - 20000), 0));
+                    r2BBody.ApplyForce(new Vector2((r2Force.X - 20000), 0));
                 }
 
                 //p2 rod swings up or down
@@ -387,13 +387,13 @@ namespace Foosball
                 }
                 if (r2BBody.Position.Y - r2Bo.Y > -maxSwingDist2.Y)
                 {
-                    r2ABody.ApplyForce(new Vector2(0, r1BForce.Y));
-                    r2BBody.ApplyForce(new Vector2(0, r1BForce.Y));
+                    r2ABody.ApplyForce(new Vector2(0, r2Force.Y));
+                    r2BBody.ApplyForce(new Vector2(0, r2Force.Y));
                 }
                 if (r2BBody.Position.Y - r2Bo.Y < maxSwingDist2.Y)
                 {
-                    r2ABody.ApplyForce(new Vector2(0, r1BForce.Y));
-                    r2BBody.ApplyForce(new Vector2(0, r1BForce.Y));
+                    r2ABody.ApplyForce(new Vector2(0, r2Force.Y));
+                    r2BBody.ApplyForce(new Vector2(0, r2Force.Y));
                 }
 
                 //Hit Box Enabling/Disabling
@@ -415,10 +415,10 @@ namespace Foosball
             {
                 // A new Random is created every frame. The serve force is only used on the frame
                 // that passes nextServeTime.
-                Random rndm = new Random();
+                Random random = new Random();
                 // X lies in [-200000, 0] and Y in [0, 200000], so the computer always serves down
                 // the table and toward the left.
-                Vector2 tempForce = new Vector2(200000 * ((float)(rndm.NextDouble()) * -1), 200000 * Math.Abs((float)(rndm.NextDouble()) * 1));
+                Vector2 serveForce = new Vector2(200000 * ((float)(random.NextDouble()) * -1), 200000 * Math.Abs((float)(random.NextDouble()) * 1));
                 ballBody.LinearVelocity = Vector2.Zero;
                 ballBody.Position = new Vector2(tableRect.Width / 2 + tableRect.Left + 1, tableRect.Top + ballTexture.Height / 2);
                 ballBody.ApplyTorque(3000);
@@ -426,9 +426,9 @@ namespace Foosball
                 // time is slowed.
                 if (gameTime.TotalRealTime > nextServeTime)
                 {
-                    ballBody.ApplyForce(tempForce);
+                    ballBody.ApplyForce(serveForce);
                     gameMode = "inSingleplayerGame";
-                    sounds.SetVolume(MathHelper.Clamp(tempForce.Length() / 120000, 0f, 1f));
+                    sounds.SetVolume(MathHelper.Clamp(serveForce.Length() / 120000, 0f, 1f));
                     audioEngine.Update();
                     soundBank.PlayCue("serve1");
                     if (!ballRollSlow.IsPlaying)
@@ -460,13 +460,13 @@ namespace Foosball
                     r3BBody.Position = new Vector2(r3Bo.X - maxSwingDist2.X + 0.1f, r3BBody.Position.Y);
                     r3BBody.LinearVelocity.X = 0;
                 }
-                if (r3BBody.Position.X - r3Bo.X >= -(maxSwingDist2.X) && r3BBody.Position.X - r3Bo.X <= maxSwingDist2.X && r3AForce.X != -20000)
+                if (r3BBody.Position.X - r3Bo.X >= -(maxSwingDist2.X) && r3BBody.Position.X - r3Bo.X <= maxSwingDist2.X && r3Force.X != -20000)
                 {
                     // The opposing rods face the other way, so the X force is negated. At rest
-                    // this gives +20000, which pulls the rod back. A kick of 40000 at multiplier1
+                    // this gives +20000, which pulls the rod back. A kick of 40000 at kickMultiplier
                     // 1.2 gives -28000, which swings it toward the player's goal.
-                    r3ABody.ApplyForce(new Vector2(-(r3AForce.X) + 20000, 0));
-                    r3BBody.ApplyForce(new Vector2(-(r3AForce.X) + 20000, 0));
+                    r3ABody.ApplyForce(new Vector2(-(r3Force.X) + 20000, 0));
+                    r3BBody.ApplyForce(new Vector2(-(r3Force.X) + 20000, 0));
                 }
 
                 //p3 rod swings up or down
@@ -486,13 +486,13 @@ namespace Foosball
                 }
                 if (r3BBody.Position.Y - r3Bo.Y > -maxSwingDist2.Y)
                 {
-                    r3ABody.ApplyForce(new Vector2(0, r3AForce.Y));
-                    r3BBody.ApplyForce(new Vector2(0, r3AForce.Y));
+                    r3ABody.ApplyForce(new Vector2(0, r3Force.Y));
+                    r3BBody.ApplyForce(new Vector2(0, r3Force.Y));
                 }
                 if (r3BBody.Position.Y - r3Bo.Y < maxSwingDist2.Y)
                 {
-                    r3ABody.ApplyForce(new Vector2(0, r3AForce.Y));
-                    r3BBody.ApplyForce(new Vector2(0, r3AForce.Y));
+                    r3ABody.ApplyForce(new Vector2(0, r3Force.Y));
+                    r3BBody.ApplyForce(new Vector2(0, r3Force.Y));
                 }
 
                 //Hit Box Enabling/Disabling
@@ -528,11 +528,11 @@ namespace Foosball
                     r4CBody.Position = new Vector2(r4Co.X - maxSwingDist1.X + 0.1f, r4CBody.Position.Y);
                     r4CBody.LinearVelocity.X = 0;
                 }
-                if (r4BBody.Position.X - r4Bo.X >= -(maxSwingDist1.X) && r4BBody.Position.X - r4Bo.X <= maxSwingDist1.X && r4AForce.X != -20000)
+                if (r4BBody.Position.X - r4Bo.X >= -(maxSwingDist1.X) && r4BBody.Position.X - r4Bo.X <= maxSwingDist1.X && r4Force.X != -20000)
                 {
-                    r4ABody.ApplyForce(new Vector2(-(r4AForce.X) + 20000, 0));
-                    r4BBody.ApplyForce(new Vector2(-(r4AForce.X) + 20000, 0));
-                    r4CBody.ApplyForce(new Vector2(-(r4AForce.X) + 20000, 0));
+                    r4ABody.ApplyForce(new Vector2(-(r4Force.X) + 20000, 0));
+                    r4BBody.ApplyForce(new Vector2(-(r4Force.X) + 20000, 0));
+                    r4CBody.ApplyForce(new Vector2(-(r4Force.X) + 20000, 0));
                 }
 
                 //p4 rod swings up or down
@@ -556,15 +556,15 @@ namespace Foosball
                 }
                 if (r4BBody.Position.Y - r4Bo.Y > -maxSwingDist1.Y)
                 {
-                    r4ABody.ApplyForce(new Vector2(0, r4AForce.Y));
-                    r4BBody.ApplyForce(new Vector2(0, r4AForce.Y));
-                    r4CBody.ApplyForce(new Vector2(0, r4AForce.Y));
+                    r4ABody.ApplyForce(new Vector2(0, r4Force.Y));
+                    r4BBody.ApplyForce(new Vector2(0, r4Force.Y));
+                    r4CBody.ApplyForce(new Vector2(0, r4Force.Y));
                 }
                 if (r4BBody.Position.Y - r4Bo.Y < maxSwingDist1.Y)
                 {
-                    r4ABody.ApplyForce(new Vector2(0, r4AForce.Y));
-                    r4BBody.ApplyForce(new Vector2(0, r4AForce.Y));
-                    r4CBody.ApplyForce(new Vector2(0, r4AForce.Y));
+                    r4ABody.ApplyForce(new Vector2(0, r4Force.Y));
+                    r4BBody.ApplyForce(new Vector2(0, r4Force.Y));
+                    r4CBody.ApplyForce(new Vector2(0, r4Force.Y));
                 }
 
                 //Hit Box Enabling/Disabling
