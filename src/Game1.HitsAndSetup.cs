@@ -68,7 +68,7 @@ namespace Foosball
                 ballHits++;
                 // Volume is rod share plus ball share. For example, rod at 150 (0.5) plus ball at
                 // 100 (100/200 = 0.5) gives 1.0. The sum is not clamped.
-                sounds.SetVolume((float)hitVelocityRatio + ballBody.LinearVelocity.Length() / 200);
+                sounds.SetVolume(hitVelocityRatio + ballBody.LinearVelocity.Length() / 200);
                 // The engine is updated before the cue starts, so the new category volume applies
                 // to it.
                 audioEngine.Update();
@@ -110,7 +110,7 @@ namespace Foosball
                 if (isBallHit == true && timeBetweenBallHit.TotalMilliseconds > 40)
                 {
                     ballHits++;
-                    sounds.SetVolume((float)hitVelocityRatio + ballBody.LinearVelocity.Length() / 200);
+                    sounds.SetVolume(hitVelocityRatio + ballBody.LinearVelocity.Length() / 200);
                     audioEngine.Update();
                     emitter1.Position = new Vector3(ballBody.Position.X, ballBody.Position.Y, 0);
                     listener1.Position = new Vector3(tableRect.Left + tableRect.Width / 2, tableRect.Top + tableRect.Height / 2, -100);

@@ -93,13 +93,13 @@ namespace Foosball
 
             if (menuSelection != 1)
             {
-                spriteBatch.DrawString(font5, "Yes", new Vector2((float)(graphics.PreferredBackBufferWidth / 2) - (font5.MeasureString("Yes").X / 2), (float)(graphics.PreferredBackBufferHeight / 4f) + 90), Color.White);
+                spriteBatch.DrawString(font5, "Yes", new Vector2(graphics.PreferredBackBufferWidth / 2 - (font5.MeasureString("Yes").X / 2), graphics.PreferredBackBufferHeight / 4f + 90), Color.White);
 
             }
 
             if (menuSelection != 2)
             {
-                spriteBatch.DrawString(font5, "No", new Vector2((float)(graphics.PreferredBackBufferWidth / 2) - (font5.MeasureString("No").X / 2), (float)(graphics.PreferredBackBufferHeight / 4f) + 130), Color.White);
+                spriteBatch.DrawString(font5, "No", new Vector2(graphics.PreferredBackBufferWidth / 2 - (font5.MeasureString("No").X / 2), graphics.PreferredBackBufferHeight / 4f + 130), Color.White);
 
             }
 
@@ -108,13 +108,13 @@ namespace Foosball
 
             if (menuSelection == 1)
             {
-                spriteBatch.DrawString(font5, "Yes", new Vector2((float)(graphics.PreferredBackBufferWidth / 2) - (font5.MeasureString("Yes").X * 1.5f / 2), (float)(graphics.PreferredBackBufferHeight / 4f) + 90 - 6), Color.Yellow, 0, Vector2.Zero, 1.5f, SpriteEffects.None, 0);
+                spriteBatch.DrawString(font5, "Yes", new Vector2(graphics.PreferredBackBufferWidth / 2 - (font5.MeasureString("Yes").X * 1.5f / 2), graphics.PreferredBackBufferHeight / 4f + 90 - 6), Color.Yellow, 0, Vector2.Zero, 1.5f, SpriteEffects.None, 0);
                 DrawInfoLabel(spriteBatch, "Quits the game");
 
             }
             if (menuSelection == 2)
             {
-                spriteBatch.DrawString(font5, "No", new Vector2((float)(graphics.PreferredBackBufferWidth / 2) - (font5.MeasureString("No").X * 1.5f / 2), (float)(graphics.PreferredBackBufferHeight / 4f) + 130 - 6), Color.Yellow, 0, Vector2.Zero, 1.5f, SpriteEffects.None, 0);
+                spriteBatch.DrawString(font5, "No", new Vector2(graphics.PreferredBackBufferWidth / 2 - (font5.MeasureString("No").X * 1.5f / 2), graphics.PreferredBackBufferHeight / 4f + 130 - 6), Color.Yellow, 0, Vector2.Zero, 1.5f, SpriteEffects.None, 0);
                 DrawInfoLabel(spriteBatch, "Returns to main menu");
 
             }
@@ -239,30 +239,30 @@ namespace Foosball
             {
                 if (menuSelection != 1)
                 {
-                    spriteBatch.DrawString(font5, "Practice Mode", new Vector2((float)(graphics.PreferredBackBufferWidth / 2) - (font5.MeasureString("Practice Mode").X / 2), (float)(graphics.PreferredBackBufferHeight / 4f) + 40), Color.White);
+                    spriteBatch.DrawString(font5, "Practice Mode", new Vector2(graphics.PreferredBackBufferWidth / 2 - (font5.MeasureString("Practice Mode").X / 2), graphics.PreferredBackBufferHeight / 4f + 40), Color.White);
 
                 }
 
                 if (menuSelection != 2)
                 {
-                    spriteBatch.DrawString(font5, "Single Player", new Vector2((float)(graphics.PreferredBackBufferWidth / 2) - (font5.MeasureString("Single Player").X / 2), (float)(graphics.PreferredBackBufferHeight / 4f) + 80), Color.White);
+                    spriteBatch.DrawString(font5, "Single Player", new Vector2(graphics.PreferredBackBufferWidth / 2 - (font5.MeasureString("Single Player").X / 2), graphics.PreferredBackBufferHeight / 4f + 80), Color.White);
 
                 }
 
                 if (menuSelection != 3)
                 {
-                    spriteBatch.DrawString(font5, "2 Player", new Vector2((float)(graphics.PreferredBackBufferWidth / 2) - (font5.MeasureString("2 Player").X / 2), (float)(graphics.PreferredBackBufferHeight / 4f) + 120), new Color(255, 255, 255, 75));
+                    spriteBatch.DrawString(font5, "2 Player", new Vector2(graphics.PreferredBackBufferWidth / 2 - (font5.MeasureString("2 Player").X / 2), graphics.PreferredBackBufferHeight / 4f + 120), new Color(255, 255, 255, 75));
 
                 }
                 if (menuSelection != 4)
                 {
-                    spriteBatch.DrawString(font5, "CPU Battle!", new Vector2((float)(graphics.PreferredBackBufferWidth / 2) - (font5.MeasureString("CPU Battle!").X / 2), (float)(graphics.PreferredBackBufferHeight / 4f) + 160), Color.White);
+                    spriteBatch.DrawString(font5, "CPU Battle!", new Vector2(graphics.PreferredBackBufferWidth / 2 - (font5.MeasureString("CPU Battle!").X / 2), graphics.PreferredBackBufferHeight / 4f + 160), Color.White);
 
                 }
 
                 if (menuSelection != 5)
                 {
-                    spriteBatch.DrawString(font5, "Quit Game", new Vector2((float)(graphics.PreferredBackBufferWidth / 2) - (font5.MeasureString("Quit Game").X / 2), (float)(graphics.PreferredBackBufferHeight / 4f) + 200), Color.White);
+                    spriteBatch.DrawString(font5, "Quit Game", new Vector2(graphics.PreferredBackBufferWidth / 2 - (font5.MeasureString("Quit Game").X / 2), graphics.PreferredBackBufferHeight / 4f + 200), Color.White);
 
                 }
             }
@@ -271,30 +271,30 @@ namespace Foosball
             {
                 if (menuSelection != 1)
                 {
-                    spriteBatch.DrawString(font5, "Practice Mode", new Vector2((float)(graphics.PreferredBackBufferWidth / 2) - (font5.MeasureString("Practice Mode").X / 2), (float)(graphics.PreferredBackBufferHeight / 4f) + 40), Color.White);
+                    spriteBatch.DrawString(font5, "Practice Mode", new Vector2(graphics.PreferredBackBufferWidth / 2 - (font5.MeasureString("Practice Mode").X / 2), graphics.PreferredBackBufferHeight / 4f + 40), Color.White);
 
                 }
 
                 if (menuSelection != 2)
                 {
-                    spriteBatch.DrawString(font5, "Single Player", new Vector2((float)(graphics.PreferredBackBufferWidth / 2) - (font5.MeasureString("Single Player").X / 2), (float)(graphics.PreferredBackBufferHeight / 4f) + 80), Color.White);
+                    spriteBatch.DrawString(font5, "Single Player", new Vector2(graphics.PreferredBackBufferWidth / 2 - (font5.MeasureString("Single Player").X / 2), graphics.PreferredBackBufferHeight / 4f + 80), Color.White);
 
                 }
 
                 if (menuSelection != 3)
                 {
-                    spriteBatch.DrawString(font5, "2 Player", new Vector2((float)(graphics.PreferredBackBufferWidth / 2) - (font5.MeasureString("2 Player").X / 2), (float)(graphics.PreferredBackBufferHeight / 4f) + 120), Color.White);
+                    spriteBatch.DrawString(font5, "2 Player", new Vector2(graphics.PreferredBackBufferWidth / 2 - (font5.MeasureString("2 Player").X / 2), graphics.PreferredBackBufferHeight / 4f + 120), Color.White);
 
                 }
                 if (menuSelection != 4)
                 {
-                    spriteBatch.DrawString(font5, "CPU Battle!", new Vector2((float)(graphics.PreferredBackBufferWidth / 2) - (font5.MeasureString("CPU Battle!").X / 2), (float)(graphics.PreferredBackBufferHeight / 4f) + 160), Color.White);
+                    spriteBatch.DrawString(font5, "CPU Battle!", new Vector2(graphics.PreferredBackBufferWidth / 2 - (font5.MeasureString("CPU Battle!").X / 2), graphics.PreferredBackBufferHeight / 4f + 160), Color.White);
 
                 }
 
                 if (menuSelection != 5)
                 {
-                    spriteBatch.DrawString(font5, "Quit Game", new Vector2((float)(graphics.PreferredBackBufferWidth / 2) - (font5.MeasureString("Quit Game").X / 2), (float)(graphics.PreferredBackBufferHeight / 4f) + 200), Color.White);
+                    spriteBatch.DrawString(font5, "Quit Game", new Vector2(graphics.PreferredBackBufferWidth / 2 - (font5.MeasureString("Quit Game").X / 2), graphics.PreferredBackBufferHeight / 4f + 200), Color.White);
 
                 }
             }
@@ -304,29 +304,29 @@ namespace Foosball
             {
                 if (menuSelection == 1)
                 {
-                    spriteBatch.DrawString(font5, "Practice Mode", new Vector2((float)(graphics.PreferredBackBufferWidth / 2) - (font5.MeasureString("Practice Mode").X * 1.5f / 2), (float)(graphics.PreferredBackBufferHeight / 4f) + 40 - 6), Color.Yellow, 0, Vector2.Zero, 1.5f, SpriteEffects.None, 0);
+                    spriteBatch.DrawString(font5, "Practice Mode", new Vector2(graphics.PreferredBackBufferWidth / 2 - (font5.MeasureString("Practice Mode").X * 1.5f / 2), graphics.PreferredBackBufferHeight / 4f + 40 - 6), Color.Yellow, 0, Vector2.Zero, 1.5f, SpriteEffects.None, 0);
                     DrawInfoLabel(spriteBatch, "Play by yourself to practice your moves");
 
                 }
                 if (menuSelection == 2)
                 {
-                    spriteBatch.DrawString(font5, "Single Player", new Vector2((float)(graphics.PreferredBackBufferWidth / 2) - (font5.MeasureString("Single Player").X * 1.5f / 2), (float)(graphics.PreferredBackBufferHeight / 4f) + 80 - 6), Color.Yellow, 0, Vector2.Zero, 1.5f, SpriteEffects.None, 0);
+                    spriteBatch.DrawString(font5, "Single Player", new Vector2(graphics.PreferredBackBufferWidth / 2 - (font5.MeasureString("Single Player").X * 1.5f / 2), graphics.PreferredBackBufferHeight / 4f + 80 - 6), Color.Yellow, 0, Vector2.Zero, 1.5f, SpriteEffects.None, 0);
                     DrawInfoLabel(spriteBatch, "Battle the CPU in various modes");
                 }
 
                 if (menuSelection == 3)
                 {
-                    spriteBatch.DrawString(font5, "2 Player", new Vector2((float)(graphics.PreferredBackBufferWidth / 2) - (font5.MeasureString("2 Player").X * 1.5f / 2), (float)(graphics.PreferredBackBufferHeight / 4f) + 120 - 6), Color.Yellow, 0, Vector2.Zero, 1.5f, SpriteEffects.None, 0);
+                    spriteBatch.DrawString(font5, "2 Player", new Vector2(graphics.PreferredBackBufferWidth / 2 - (font5.MeasureString("2 Player").X * 1.5f / 2), graphics.PreferredBackBufferHeight / 4f + 120 - 6), Color.Yellow, 0, Vector2.Zero, 1.5f, SpriteEffects.None, 0);
                     DrawInfoLabel(spriteBatch, "Challenge a friend for combat");
                 }
                 if (menuSelection == 4)
                 {
-                    spriteBatch.DrawString(font5, "CPU Battle!", new Vector2((float)(graphics.PreferredBackBufferWidth / 2) - (font5.MeasureString("CPU Battle!").X * 1.5f / 2), (float)(graphics.PreferredBackBufferHeight / 4f) + 160 - 6), Color.Yellow, 0, Vector2.Zero, 1.5f, SpriteEffects.None, 0);
+                    spriteBatch.DrawString(font5, "CPU Battle!", new Vector2(graphics.PreferredBackBufferWidth / 2 - (font5.MeasureString("CPU Battle!").X * 1.5f / 2), graphics.PreferredBackBufferHeight / 4f + 160 - 6), Color.Yellow, 0, Vector2.Zero, 1.5f, SpriteEffects.None, 0);
                     DrawInfoLabel(spriteBatch, "Watch the CPU players destroy each other!");
                 }
                 if (menuSelection == 5)
                 {
-                    spriteBatch.DrawString(font5, "Quit Game", new Vector2((float)(graphics.PreferredBackBufferWidth / 2) - (font5.MeasureString("Quit Game").X * 1.5f / 2), (float)(graphics.PreferredBackBufferHeight / 4f) + 200 - 6), Color.Yellow, 0, Vector2.Zero, 1.5f, SpriteEffects.None, 0);
+                    spriteBatch.DrawString(font5, "Quit Game", new Vector2(graphics.PreferredBackBufferWidth / 2 - (font5.MeasureString("Quit Game").X * 1.5f / 2), graphics.PreferredBackBufferHeight / 4f + 200 - 6), Color.Yellow, 0, Vector2.Zero, 1.5f, SpriteEffects.None, 0);
 
                 }
             }
@@ -335,29 +335,29 @@ namespace Foosball
             {
                 if (menuSelection == 1)
                 {
-                    spriteBatch.DrawString(font5, "Practice Mode", new Vector2((float)(graphics.PreferredBackBufferWidth / 2) - (font5.MeasureString("Practice Mode").X * 1.5f / 2), (float)(graphics.PreferredBackBufferHeight / 4f) + 40 - 6), Color.Yellow, 0, Vector2.Zero, 1.5f, SpriteEffects.None, 0);
+                    spriteBatch.DrawString(font5, "Practice Mode", new Vector2(graphics.PreferredBackBufferWidth / 2 - (font5.MeasureString("Practice Mode").X * 1.5f / 2), graphics.PreferredBackBufferHeight / 4f + 40 - 6), Color.Yellow, 0, Vector2.Zero, 1.5f, SpriteEffects.None, 0);
                     DrawInfoLabel(spriteBatch, "Play by yourself to practice your moves");
 
                 }
                 if (menuSelection == 2)
                 {
-                    spriteBatch.DrawString(font5, "Single Player", new Vector2((float)(graphics.PreferredBackBufferWidth / 2) - (font5.MeasureString("Single Player").X * 1.5f / 2), (float)(graphics.PreferredBackBufferHeight / 4f) + 80 - 6), Color.Yellow, 0, Vector2.Zero, 1.5f, SpriteEffects.None, 0);
+                    spriteBatch.DrawString(font5, "Single Player", new Vector2(graphics.PreferredBackBufferWidth / 2 - (font5.MeasureString("Single Player").X * 1.5f / 2), graphics.PreferredBackBufferHeight / 4f + 80 - 6), Color.Yellow, 0, Vector2.Zero, 1.5f, SpriteEffects.None, 0);
                     DrawInfoLabel(spriteBatch, "Battle the CPU in various modes");
                 }
 
                 if (menuSelection == 3)
                 {
-                    spriteBatch.DrawString(font5, "2 Player", new Vector2((float)(graphics.PreferredBackBufferWidth / 2) - (font5.MeasureString("2 Player").X * 1.5f / 2), (float)(graphics.PreferredBackBufferHeight / 4f) + 120 - 6), new Color(255, 255, 0, 100), 0, Vector2.Zero, 1.5f, SpriteEffects.None, 0);
+                    spriteBatch.DrawString(font5, "2 Player", new Vector2(graphics.PreferredBackBufferWidth / 2 - (font5.MeasureString("2 Player").X * 1.5f / 2), graphics.PreferredBackBufferHeight / 4f + 120 - 6), new Color(255, 255, 0, 100), 0, Vector2.Zero, 1.5f, SpriteEffects.None, 0);
                     DrawInfoLabel(spriteBatch, "Available in the full version!  Press X to buy now.");
                 }
                 if (menuSelection == 4)
                 {
-                    spriteBatch.DrawString(font5, "CPU Battle!", new Vector2((float)(graphics.PreferredBackBufferWidth / 2) - (font5.MeasureString("CPU Battle!").X * 1.5f / 2), (float)(graphics.PreferredBackBufferHeight / 4f) + 160 - 6), Color.Yellow, 0, Vector2.Zero, 1.5f, SpriteEffects.None, 0);
+                    spriteBatch.DrawString(font5, "CPU Battle!", new Vector2(graphics.PreferredBackBufferWidth / 2 - (font5.MeasureString("CPU Battle!").X * 1.5f / 2), graphics.PreferredBackBufferHeight / 4f + 160 - 6), Color.Yellow, 0, Vector2.Zero, 1.5f, SpriteEffects.None, 0);
                     DrawInfoLabel(spriteBatch, "Watch the CPU players destroy each other!");
                 }
                 if (menuSelection == 5)
                 {
-                    spriteBatch.DrawString(font5, "Quit Game", new Vector2((float)(graphics.PreferredBackBufferWidth / 2) - (font5.MeasureString("Quit Game").X * 1.5f / 2), (float)(graphics.PreferredBackBufferHeight / 4f) + 200 - 6), Color.Yellow, 0, Vector2.Zero, 1.5f, SpriteEffects.None, 0);
+                    spriteBatch.DrawString(font5, "Quit Game", new Vector2(graphics.PreferredBackBufferWidth / 2 - (font5.MeasureString("Quit Game").X * 1.5f / 2), graphics.PreferredBackBufferHeight / 4f + 200 - 6), Color.Yellow, 0, Vector2.Zero, 1.5f, SpriteEffects.None, 0);
 
                 }
             }
@@ -440,13 +440,13 @@ namespace Foosball
 
             if (menuSelection != 1)
             {
-                spriteBatch.DrawString(font5, "Yes", new Vector2((float)(graphics.PreferredBackBufferWidth / 2) - (font5.MeasureString("Yes").X / 2), (float)(graphics.PreferredBackBufferHeight / 4f) + 90), Color.White);
+                spriteBatch.DrawString(font5, "Yes", new Vector2(graphics.PreferredBackBufferWidth / 2 - (font5.MeasureString("Yes").X / 2), graphics.PreferredBackBufferHeight / 4f + 90), Color.White);
 
             }
 
             if (menuSelection != 2)
             {
-                spriteBatch.DrawString(font5, "No", new Vector2((float)(graphics.PreferredBackBufferWidth / 2) - (font5.MeasureString("No").X / 2), (float)(graphics.PreferredBackBufferHeight / 4f) + 130), Color.White);
+                spriteBatch.DrawString(font5, "No", new Vector2(graphics.PreferredBackBufferWidth / 2 - (font5.MeasureString("No").X / 2), graphics.PreferredBackBufferHeight / 4f + 130), Color.White);
 
             }
 
@@ -454,13 +454,13 @@ namespace Foosball
 
             if (menuSelection == 1)
             {
-                spriteBatch.DrawString(font5, "Yes", new Vector2((float)(graphics.PreferredBackBufferWidth / 2) - (font5.MeasureString("Yes").X * 1.5f / 2), (float)(graphics.PreferredBackBufferHeight / 4f) + 90 - 6), Color.Yellow, 0, Vector2.Zero, 1.5f, SpriteEffects.None, 0);
+                spriteBatch.DrawString(font5, "Yes", new Vector2(graphics.PreferredBackBufferWidth / 2 - (font5.MeasureString("Yes").X * 1.5f / 2), graphics.PreferredBackBufferHeight / 4f + 90 - 6), Color.Yellow, 0, Vector2.Zero, 1.5f, SpriteEffects.None, 0);
                 DrawInfoLabel(spriteBatch, "Quits the game");
 
             }
             if (menuSelection == 2)
             {
-                spriteBatch.DrawString(font5, "No", new Vector2((float)(graphics.PreferredBackBufferWidth / 2) - (font5.MeasureString("No").X * 1.5f / 2), (float)(graphics.PreferredBackBufferHeight / 4f) + 130 - 6), Color.Yellow, 0, Vector2.Zero, 1.5f, SpriteEffects.None, 0);
+                spriteBatch.DrawString(font5, "No", new Vector2(graphics.PreferredBackBufferWidth / 2 - (font5.MeasureString("No").X * 1.5f / 2), graphics.PreferredBackBufferHeight / 4f + 130 - 6), Color.Yellow, 0, Vector2.Zero, 1.5f, SpriteEffects.None, 0);
                 DrawInfoLabel(spriteBatch, "Returns to main menu");
 
             }

@@ -140,7 +140,7 @@ namespace Foosball
             // Elapsed milliseconds times .005 is the step size: a 16 ms frame steps the simulation
             // by 0.08. Milliseconds is only the sub-second part, so a pause of a second or more
             // gives a smaller step than the real time passed.
-            PhysicsSimulator.Update(((float)gameTime.ElapsedGameTime.Milliseconds * .005f));
+            PhysicsSimulator.Update(gameTime.ElapsedGameTime.Milliseconds * .005f);
 
             // Stored after the step, so the speed shown in the debug text next frame is the speed
             // left by this step.

@@ -178,8 +178,8 @@ namespace Foosball
 
             // Items that are not selected are drawn in plain white at full size. The selected one
             // is skipped here and drawn larger after the buttons.
-            if (menuSelection != 1) spriteBatch.DrawString(font5, "Normal Mode", new Vector2(graphics.PreferredBackBufferWidth / 2 - font5.MeasureString("Normal Mode").X / 2, (float)graphics.PreferredBackBufferHeight / 3.5f + 50), Color.White);
-            if (menuSelection != 2) spriteBatch.DrawString(font5, "Pro Mode", new Vector2(graphics.PreferredBackBufferWidth / 2 - font5.MeasureString("Pro Mode").X / 2, (float)graphics.PreferredBackBufferHeight / 3.5f + 100), Color.White);
+            if (menuSelection != 1) spriteBatch.DrawString(font5, "Normal Mode", new Vector2(graphics.PreferredBackBufferWidth / 2 - font5.MeasureString("Normal Mode").X / 2, graphics.PreferredBackBufferHeight / 3.5f + 50), Color.White);
+            if (menuSelection != 2) spriteBatch.DrawString(font5, "Pro Mode", new Vector2(graphics.PreferredBackBufferWidth / 2 - font5.MeasureString("Pro Mode").X / 2, graphics.PreferredBackBufferHeight / 3.5f + 100), Color.White);
 
             // The selected item is drawn after the menu buttons so that it appears above them.
             DrawMenuButtons(spriteBatch);
@@ -190,12 +190,12 @@ namespace Foosball
                 // using the scaled width and raised 6 pixels so the larger text stays close to the
                 // row's original line. The rows are 50 pixels apart, starting at 1/3.5 of the
                 // screen height plus 50.
-                spriteBatch.DrawString(font5, "Normal Mode", new Vector2(graphics.PreferredBackBufferWidth / 2 - font5.MeasureString("Normal Mode").X * 1.5f / 2, (float)graphics.PreferredBackBufferHeight / 3.5f + 50 - 6), Color.Yellow, 0f, new Vector2(0, 0), 1.5f, SpriteEffects.None, 0f);
+                spriteBatch.DrawString(font5, "Normal Mode", new Vector2(graphics.PreferredBackBufferWidth / 2 - font5.MeasureString("Normal Mode").X * 1.5f / 2, graphics.PreferredBackBufferHeight / 3.5f + 50 - 6), Color.Yellow, 0f, new Vector2(0, 0), 1.5f, SpriteEffects.None, 0f);
                 DrawInfoLabel(spriteBatch, "Play at normal speeds");
             }
             if (menuSelection == 2)
             {
-                spriteBatch.DrawString(font5, "Pro Mode", new Vector2(graphics.PreferredBackBufferWidth / 2 - font5.MeasureString("Pro Mode").X * 1.5f / 2, (float)graphics.PreferredBackBufferHeight / 3.5f + 100 - 6), Color.Yellow, 0f, new Vector2(0, 0), 1.5f, SpriteEffects.None, 0f);
+                spriteBatch.DrawString(font5, "Pro Mode", new Vector2(graphics.PreferredBackBufferWidth / 2 - font5.MeasureString("Pro Mode").X * 1.5f / 2, graphics.PreferredBackBufferHeight / 3.5f + 100 - 6), Color.Yellow, 0f, new Vector2(0, 0), 1.5f, SpriteEffects.None, 0f);
                 DrawInfoLabel(spriteBatch, "Play a high-intensity game");
             }
         }
@@ -340,25 +340,25 @@ namespace Foosball
 
             // The three point choices sit at 50, 100 and 150 pixels below 1/3.5 of the screen
             // height. Their order must match the menuSelection values 1 to 3 handled above.
-            if (menuSelection != 1) spriteBatch.DrawString(font5, "First to 10 Points", new Vector2(graphics.PreferredBackBufferWidth / 2 - font5.MeasureString("First to 10 Points").X / 2, (float)graphics.PreferredBackBufferHeight / 3.5f + 50), Color.White);
-            if (menuSelection != 2) spriteBatch.DrawString(font5, "First to 21 Points", new Vector2(graphics.PreferredBackBufferWidth / 2 - font5.MeasureString("First to 21 Points").X / 2, (float)graphics.PreferredBackBufferHeight / 3.5f + 100), Color.White);
-            if (menuSelection != 3) spriteBatch.DrawString(font5, "Play to Infinity", new Vector2(graphics.PreferredBackBufferWidth / 2 - font5.MeasureString("Play to Infinity").X / 2 + 0, (float)graphics.PreferredBackBufferHeight / 3.5f + 150), Color.White);
+            if (menuSelection != 1) spriteBatch.DrawString(font5, "First to 10 Points", new Vector2(graphics.PreferredBackBufferWidth / 2 - font5.MeasureString("First to 10 Points").X / 2, graphics.PreferredBackBufferHeight / 3.5f + 50), Color.White);
+            if (menuSelection != 2) spriteBatch.DrawString(font5, "First to 21 Points", new Vector2(graphics.PreferredBackBufferWidth / 2 - font5.MeasureString("First to 21 Points").X / 2, graphics.PreferredBackBufferHeight / 3.5f + 100), Color.White);
+            if (menuSelection != 3) spriteBatch.DrawString(font5, "Play to Infinity", new Vector2(graphics.PreferredBackBufferWidth / 2 - font5.MeasureString("Play to Infinity").X / 2 + 0, graphics.PreferredBackBufferHeight / 3.5f + 150), Color.White);
 
             DrawMenuButtons(spriteBatch);
 
             if (menuSelection == 1)
             {
-                spriteBatch.DrawString(font5, "First to 10 Points", new Vector2(graphics.PreferredBackBufferWidth / 2 - font5.MeasureString("First to 10 Points").X * 1.5f / 2, (float)graphics.PreferredBackBufferHeight / 3.5f + 50 - 6), Color.Yellow, 0f, new Vector2(0, 0), 1.5f, SpriteEffects.None, 0f);
+                spriteBatch.DrawString(font5, "First to 10 Points", new Vector2(graphics.PreferredBackBufferWidth / 2 - font5.MeasureString("First to 10 Points").X * 1.5f / 2, graphics.PreferredBackBufferHeight / 3.5f + 50 - 6), Color.Yellow, 0f, new Vector2(0, 0), 1.5f, SpriteEffects.None, 0f);
                 DrawInfoLabel(spriteBatch, "First to 10 points wins the game");
             }
             if (menuSelection == 2)
             {
-                spriteBatch.DrawString(font5, "First to 21 Points", new Vector2(graphics.PreferredBackBufferWidth / 2 - font5.MeasureString("First to 21 Points").X * 1.5f / 2, (float)graphics.PreferredBackBufferHeight / 3.5f + 100 - 6), Color.Yellow, 0f, new Vector2(0, 0), 1.5f, SpriteEffects.None, 0f);
+                spriteBatch.DrawString(font5, "First to 21 Points", new Vector2(graphics.PreferredBackBufferWidth / 2 - font5.MeasureString("First to 21 Points").X * 1.5f / 2, graphics.PreferredBackBufferHeight / 3.5f + 100 - 6), Color.Yellow, 0f, new Vector2(0, 0), 1.5f, SpriteEffects.None, 0f);
                 DrawInfoLabel(spriteBatch, "First to 21 points wins the game");
             }
             if (menuSelection == 3)
             {
-                spriteBatch.DrawString(font5, "Play to Infinity", new Vector2(graphics.PreferredBackBufferWidth / 2 - font5.MeasureString("Play to Infinity").X * 1.5f / 2, (float)graphics.PreferredBackBufferHeight / 3.5f + 150 - 6), Color.Yellow, 0f, new Vector2(0, 0), 1.5f, SpriteEffects.None, 0f);
+                spriteBatch.DrawString(font5, "Play to Infinity", new Vector2(graphics.PreferredBackBufferWidth / 2 - font5.MeasureString("Play to Infinity").X * 1.5f / 2, graphics.PreferredBackBufferHeight / 3.5f + 150 - 6), Color.Yellow, 0f, new Vector2(0, 0), 1.5f, SpriteEffects.None, 0f);
                 DrawInfoLabel(spriteBatch, "Forget about the points and just play");
             }
         }
@@ -484,23 +484,23 @@ namespace Foosball
             spriteBatch.Draw(tableLines, tableRect, null, new Color(lineColor.R, lineColor.G, lineColor.B, (byte)50), 0f, tableO, SpriteEffects.None, 0);
 
             //Draw the headings
-            if (menuSelection != 1) spriteBatch.DrawString(font5, "Resume", new Vector2(graphics.PreferredBackBufferWidth / 2 - font5.MeasureString("Resume").X / 2, (float)graphics.PreferredBackBufferHeight / 3.5f + 50), Color.White);
-            if (menuSelection != 2) spriteBatch.DrawString(font5, "Restart Game", new Vector2(graphics.PreferredBackBufferWidth / 2 - font5.MeasureString("Restart Game").X / 2, (float)graphics.PreferredBackBufferHeight / 3.5f + 100), Color.White);
-            if (menuSelection != 3) spriteBatch.DrawString(font5, "Exit Game", new Vector2(graphics.PreferredBackBufferWidth / 2 - font5.MeasureString("Exit Game").X / 2, (float)graphics.PreferredBackBufferHeight / 3.5f + 150), Color.White);
+            if (menuSelection != 1) spriteBatch.DrawString(font5, "Resume", new Vector2(graphics.PreferredBackBufferWidth / 2 - font5.MeasureString("Resume").X / 2, graphics.PreferredBackBufferHeight / 3.5f + 50), Color.White);
+            if (menuSelection != 2) spriteBatch.DrawString(font5, "Restart Game", new Vector2(graphics.PreferredBackBufferWidth / 2 - font5.MeasureString("Restart Game").X / 2, graphics.PreferredBackBufferHeight / 3.5f + 100), Color.White);
+            if (menuSelection != 3) spriteBatch.DrawString(font5, "Exit Game", new Vector2(graphics.PreferredBackBufferWidth / 2 - font5.MeasureString("Exit Game").X / 2, graphics.PreferredBackBufferHeight / 3.5f + 150), Color.White);
 
             DrawMenuButtons(spriteBatch);
 
             if (menuSelection == 1)
             {
-                spriteBatch.DrawString(font5, "Resume", new Vector2(graphics.PreferredBackBufferWidth / 2 - font5.MeasureString("Resume").X * 1.5f / 2, (float)graphics.PreferredBackBufferHeight / 3.5f + 50 - 6), Color.Yellow, 0f, new Vector2(0, 0), 1.5f, SpriteEffects.None, 0f);
+                spriteBatch.DrawString(font5, "Resume", new Vector2(graphics.PreferredBackBufferWidth / 2 - font5.MeasureString("Resume").X * 1.5f / 2, graphics.PreferredBackBufferHeight / 3.5f + 50 - 6), Color.Yellow, 0f, new Vector2(0, 0), 1.5f, SpriteEffects.None, 0f);
             }
             if (menuSelection == 2)
             {
-                spriteBatch.DrawString(font5, "Restart Game", new Vector2(graphics.PreferredBackBufferWidth / 2 - font5.MeasureString("Restart Game").X * 1.5f / 2, (float)graphics.PreferredBackBufferHeight / 3.5f + 100 - 6), Color.Yellow, 0f, new Vector2(0, 0), 1.5f, SpriteEffects.None, 0f);
+                spriteBatch.DrawString(font5, "Restart Game", new Vector2(graphics.PreferredBackBufferWidth / 2 - font5.MeasureString("Restart Game").X * 1.5f / 2, graphics.PreferredBackBufferHeight / 3.5f + 100 - 6), Color.Yellow, 0f, new Vector2(0, 0), 1.5f, SpriteEffects.None, 0f);
             }
             if (menuSelection == 3)
             {
-                spriteBatch.DrawString(font5, "Exit Game", new Vector2(graphics.PreferredBackBufferWidth / 2 - font5.MeasureString("Exit Game").X * 1.5f / 2, (float)graphics.PreferredBackBufferHeight / 3.5f + 150 - 6), Color.Yellow, 0f, new Vector2(0, 0), 1.5f, SpriteEffects.None, 0f);
+                spriteBatch.DrawString(font5, "Exit Game", new Vector2(graphics.PreferredBackBufferWidth / 2 - font5.MeasureString("Exit Game").X * 1.5f / 2, graphics.PreferredBackBufferHeight / 3.5f + 150 - 6), Color.Yellow, 0f, new Vector2(0, 0), 1.5f, SpriteEffects.None, 0f);
             }
         }
 
@@ -592,8 +592,8 @@ namespace Foosball
             //Draw the headings
             spriteBatch.DrawString(font4, whoWon, new Vector2(tableRect.Left + tableRect.Width / 2 - font4.MeasureString(whoWon).X / 2, tableRect.Top), Color.White);
 
-            if (menuSelection != 1) spriteBatch.DrawString(font5, "Play Again", new Vector2(graphics.PreferredBackBufferWidth / 2 - font5.MeasureString("Play Again").X / 2, (float)graphics.PreferredBackBufferHeight / 3.5f + 50), Color.White);
-            if (menuSelection != 2) spriteBatch.DrawString(font5, "Exit Game", new Vector2(graphics.PreferredBackBufferWidth / 2 - font5.MeasureString("Exit Game").X / 2, (float)graphics.PreferredBackBufferHeight / 3.5f + 100), Color.White);
+            if (menuSelection != 1) spriteBatch.DrawString(font5, "Play Again", new Vector2(graphics.PreferredBackBufferWidth / 2 - font5.MeasureString("Play Again").X / 2, graphics.PreferredBackBufferHeight / 3.5f + 50), Color.White);
+            if (menuSelection != 2) spriteBatch.DrawString(font5, "Exit Game", new Vector2(graphics.PreferredBackBufferWidth / 2 - font5.MeasureString("Exit Game").X / 2, graphics.PreferredBackBufferHeight / 3.5f + 100), Color.White);
 
             // This menu draws its own single A "Select" hint instead of the shared buttons,
             // matching the missing B action in its handler.
@@ -602,11 +602,11 @@ namespace Foosball
 
             if (menuSelection == 1)
             {
-                spriteBatch.DrawString(font5, "Play Again", new Vector2(graphics.PreferredBackBufferWidth / 2 - font5.MeasureString("Play Again").X * 1.5f / 2, (float)graphics.PreferredBackBufferHeight / 3.5f + 50 - 6), Color.Yellow, 0f, new Vector2(0, 0), 1.5f, SpriteEffects.None, 0f);
+                spriteBatch.DrawString(font5, "Play Again", new Vector2(graphics.PreferredBackBufferWidth / 2 - font5.MeasureString("Play Again").X * 1.5f / 2, graphics.PreferredBackBufferHeight / 3.5f + 50 - 6), Color.Yellow, 0f, new Vector2(0, 0), 1.5f, SpriteEffects.None, 0f);
             }
             if (menuSelection == 2)
             {
-                spriteBatch.DrawString(font5, "Exit Game", new Vector2(graphics.PreferredBackBufferWidth / 2 - font5.MeasureString("Exit Game").X * 1.5f / 2, (float)graphics.PreferredBackBufferHeight / 3.5f + 100 - 6), Color.Yellow, 0f, new Vector2(0, 0), 1.5f, SpriteEffects.None, 0f);
+                spriteBatch.DrawString(font5, "Exit Game", new Vector2(graphics.PreferredBackBufferWidth / 2 - font5.MeasureString("Exit Game").X * 1.5f / 2, graphics.PreferredBackBufferHeight / 3.5f + 100 - 6), Color.Yellow, 0f, new Vector2(0, 0), 1.5f, SpriteEffects.None, 0f);
             }
         }
 

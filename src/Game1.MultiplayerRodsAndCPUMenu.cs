@@ -37,38 +37,38 @@ namespace Foosball
             if (subGameMode == "normalMultiplayer")
             {
                 r1Movement = new Vector2(
-              (float)(30000 * 2 * (player1s.Triggers.Left - 0f)),
-              (float)(-4500f * (player1s.ThumbSticks.Left.Y))
+              30000 * 2 * (player1s.Triggers.Left - 0f),
+              -4500f * (player1s.ThumbSticks.Left.Y)
             );
                 r2Movement = new Vector2(
-                (float)(40000f * 1.5f * (player1s.Triggers.Right - 0f)),
-                (float)(-7500f * (player1s.ThumbSticks.Right.Y)));
+                40000f * 1.5f * (player1s.Triggers.Right - 0f),
+                -7500f * (player1s.ThumbSticks.Right.Y));
 
                 r3Movement = new Vector2(
-              (float)(30000 * 2 * (player2s.Triggers.Left - 0f)),
-              (float)(-4500f * (player2s.ThumbSticks.Left.Y))
+              30000 * 2 * (player2s.Triggers.Left - 0f),
+              -4500f * (player2s.ThumbSticks.Left.Y)
             );
                 r4Movement = new Vector2(
-                (float)(40000f * 1.5f * (player2s.Triggers.Right - 0f)),
-                (float)(-7500f * (player2s.ThumbSticks.Right.Y)));
+                40000f * 1.5f * (player2s.Triggers.Right - 0f),
+                -7500f * (player2s.ThumbSticks.Right.Y));
             }
             if (subGameMode == "proMultiplayer")
             {
                 r1Movement = new Vector2(
-                    (float)(30000 * 4 * (player1s.Triggers.Left - 0f)),
-                    (float)(-7000f * (player1s.ThumbSticks.Left.Y))
+                    30000 * 4 * (player1s.Triggers.Left - 0f),
+                    -7000f * (player1s.ThumbSticks.Left.Y)
                     );
                 r2Movement = new Vector2(
-                    (float)(30000f * 4 * (player1s.Triggers.Right - 0f)),
-                    (float)(-9500f * (player1s.ThumbSticks.Right.Y)));
+                    30000f * 4 * (player1s.Triggers.Right - 0f),
+                    -9500f * (player1s.ThumbSticks.Right.Y));
 
                 r3Movement = new Vector2(
-                    (float)(30000 * 4 * (player2s.Triggers.Left - 0f)),
-                    (float)(-7000f * (player2s.ThumbSticks.Left.Y))
+                    30000 * 4 * (player2s.Triggers.Left - 0f),
+                    -7000f * (player2s.ThumbSticks.Left.Y)
                     );
                 r4Movement = new Vector2(
-                    (float)(30000f * 4 * (player2s.Triggers.Right - 0f)),
-                    (float)(-9500f * (player2s.ThumbSticks.Right.Y)));
+                    30000f * 4 * (player2s.Triggers.Right - 0f),
+                    -9500f * (player2s.ThumbSticks.Right.Y));
             }
 
             
@@ -78,19 +78,19 @@ namespace Foosball
             if (gameMode == "p1MultiplayerServing")
             {
                 
-                Vector2 r1Force = Vector2.Zero;
+                Vector2 serveForce = Vector2.Zero;
                 if (subGameMode == "proMultiplayer")
                 {
                     // Math.Abs makes the serve always head up the table whichever way the stick is
                     // pushed vertically; stick X aims it sideways.
-                    r1Force = new Vector2((float)(200000f * player1s.ThumbSticks.Left.X), (float)(-200000f * Math.Abs(player1s.ThumbSticks.Left.Y)));
+                    serveForce = new Vector2(200000f * player1s.ThumbSticks.Left.X, -200000f * Math.Abs(player1s.ThumbSticks.Left.Y));
                 }
                 if (subGameMode == "normalMultiplayer")
                 {
-                    r1Force = new Vector2((float)(100000f * player1s.ThumbSticks.Left.X), (float)(-100000f * Math.Abs(player1s.ThumbSticks.Left.Y)));
+                    serveForce = new Vector2(100000f * player1s.ThumbSticks.Left.X, -100000f * Math.Abs(player1s.ThumbSticks.Left.Y));
                 }
                 ballBody.LinearVelocity = Vector2.Zero;
-                ballBody.Position = new Vector2((float)(tableRect.Width / 2 + tableRect.Left - 1), (float)(tableRect.Bottom - ballTexture.Height / 2));
+                ballBody.Position = new Vector2(tableRect.Width / 2 + tableRect.Left - 1, tableRect.Bottom - ballTexture.Height / 2);
                 // The right stick X sets spin before the serve; it is negated so the spin matches
                 // the stick direction from player 1's side.
                 if (player1s.ThumbSticks.Right.X != 0)
@@ -106,11 +106,11 @@ namespace Foosball
                 }
                 if (player1s.IsButtonDown(Buttons.RightShoulder))
                 {
-                    ballBody.ApplyForce(r1Force);
+                    ballBody.ApplyForce(serveForce);
                     gameMode = "inMultiplayerGame";
                     // Serve volume scales with serve force: 100000 / 120000 gives about 0.83, and
                     // anything from 120000 up plays at full volume.
-                    sounds.SetVolume(MathHelper.Clamp((r1Force.Length() / 120000f), 0, 1));
+                    sounds.SetVolume(MathHelper.Clamp((serveForce.Length() / 120000f), 0, 1));
                     audioEngine.Update();
                     soundBank.PlayCue("serve1");
                     if (!ballRollSlow.IsPlaying) ballRollSlow.Play();
@@ -264,18 +264,18 @@ namespace Foosball
             {
                 // Player 2's serve pushes downward (positive Y) from the top centre. Unlike player
                 // 1's serve it uses the same 200000 factor and 6000 spin in both modes.
-                Vector2 r3Force = new Vector2((float)(200000f * player2s.ThumbSticks.Left.X), (float)(200000f * Math.Abs(player2s.ThumbSticks.Left.Y)));
+                Vector2 serveForce = new Vector2(200000f * player2s.ThumbSticks.Left.X, 200000f * Math.Abs(player2s.ThumbSticks.Left.Y));
                 ballBody.LinearVelocity = Vector2.Zero;
-                ballBody.Position = new Vector2((float)(tableRect.Width / 2 + tableRect.Left + 1), (float)(tableRect.Top + ballTexture.Height / 2));
+                ballBody.Position = new Vector2(tableRect.Width / 2 + tableRect.Left + 1, tableRect.Top + ballTexture.Height / 2);
                 if (player2s.ThumbSticks.Right.X != 0)
                 {
                     ballBody.ApplyTorque(player2s.ThumbSticks.Right.X * 6000f);
                 }
                 if (player2s.IsButtonDown(Buttons.RightShoulder))
                 {
-                    ballBody.ApplyForce(r3Force);
+                    ballBody.ApplyForce(serveForce);
                     gameMode = "inMultiplayerGame";
-                    sounds.SetVolume(MathHelper.Clamp((r3Force.Length() / 120000f), 0, 1));
+                    sounds.SetVolume(MathHelper.Clamp((serveForce.Length() / 120000f), 0, 1));
                     audioEngine.Update();
                     soundBank.PlayCue("serve1");
                     if (!ballRollSlow.IsPlaying) ballRollSlow.Play();
@@ -538,28 +538,28 @@ namespace Foosball
             menuSelection = (int)fMenuSelection;
             spriteBatch.Draw(tableTexture, tableRect, null, new Color(tableColor.R, tableColor.G, tableColor.B, (byte)50), 0, tableO, SpriteEffects.None, 0);
             spriteBatch.Draw(tableLines, tableRect, null, new Color(lineColor.R, lineColor.G, lineColor.B, (byte)50), 0, tableO, SpriteEffects.None, 0);
-            spriteBatch.DrawString(font4, "CPU Battle Mode!", new Vector2((float)(tableRect.Left + tableRect.Width / 2 - (font4.MeasureString("CPU Battle Mode!").X / 2)), (float)tableRect.Top), Color.White);
+            spriteBatch.DrawString(font4, "CPU Battle Mode!", new Vector2(tableRect.Left + tableRect.Width / 2 - (font4.MeasureString("CPU Battle Mode!").X / 2), tableRect.Top), Color.White);
 
             // The selected entry is not drawn plainly; it is drawn later, scaled 1.5, in yellow
             // and 6 pixels higher, over the menu buttons.
             if (menuSelection != 1)
             {
-                spriteBatch.DrawString(font5, "Normal Mode", new Vector2((graphics.PreferredBackBufferWidth / 2 - font5.MeasureString("Normal Mode").X / 2), (float)graphics.PreferredBackBufferHeight / 3.5f + 50), Color.White);
+                spriteBatch.DrawString(font5, "Normal Mode", new Vector2((graphics.PreferredBackBufferWidth / 2 - font5.MeasureString("Normal Mode").X / 2), graphics.PreferredBackBufferHeight / 3.5f + 50), Color.White);
             }
             if (menuSelection != 2)
             {
-                spriteBatch.DrawString(font5, "Super Expert Mode", new Vector2((graphics.PreferredBackBufferWidth / 2 - font5.MeasureString("Super Expert Mode").X / 2), (float)graphics.PreferredBackBufferHeight / 3.5f + 100), Color.White);
+                spriteBatch.DrawString(font5, "Super Expert Mode", new Vector2((graphics.PreferredBackBufferWidth / 2 - font5.MeasureString("Super Expert Mode").X / 2), graphics.PreferredBackBufferHeight / 3.5f + 100), Color.White);
             }
 
             DrawMenuButtons(spriteBatch);
             if (menuSelection == 1)
             {
-                spriteBatch.DrawString(font5, "Normal Mode", new Vector2(graphics.PreferredBackBufferWidth / 2 - font5.MeasureString("Normal Mode").X * 1.5f / 2, (float)graphics.PreferredBackBufferHeight / 3.5f + 50 - 6), Color.Yellow, 0, Vector2.Zero, 1.5f, SpriteEffects.None, 0);
+                spriteBatch.DrawString(font5, "Normal Mode", new Vector2(graphics.PreferredBackBufferWidth / 2 - font5.MeasureString("Normal Mode").X * 1.5f / 2, graphics.PreferredBackBufferHeight / 3.5f + 50 - 6), Color.Yellow, 0, Vector2.Zero, 1.5f, SpriteEffects.None, 0);
                 DrawInfoLabel(spriteBatch, "Watch them battle at normal speeds (10 point game)");
             }
             if (menuSelection == 2)
             {
-                spriteBatch.DrawString(font5, "Super Expert Mode", new Vector2(graphics.PreferredBackBufferWidth / 2 - font5.MeasureString("Super Expert Mode").X * 1.5f / 2, (float)graphics.PreferredBackBufferHeight / 3.5f + 100 - 6), Color.Yellow, 0, Vector2.Zero, 1.5f, SpriteEffects.None, 0);
+                spriteBatch.DrawString(font5, "Super Expert Mode", new Vector2(graphics.PreferredBackBufferWidth / 2 - font5.MeasureString("Super Expert Mode").X * 1.5f / 2, graphics.PreferredBackBufferHeight / 3.5f + 100 - 6), Color.Yellow, 0, Vector2.Zero, 1.5f, SpriteEffects.None, 0);
                 DrawInfoLabel(spriteBatch, "Watch two expert CPU's that don't want to lose! (21 points)");
             }
         }
