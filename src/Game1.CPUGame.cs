@@ -301,11 +301,11 @@ namespace Foosball
                 {
                     gameMode = "p2CPUServing";
                     lastGoalTime = gameTime.TotalRealTime;
-                    Random MyRandom = new Random();
+                    Random random = new Random();
                     // Serve delay is 1000 to just under 4000 ms after the goal: NextDouble() in
                     // [0,1) times 3000 gives 0..2999, plus 1000. A new Random is built each goal,
                     // so it seeds from the clock.
-                    nextServeTime = lastGoalTime.Add(new TimeSpan(0, 0, 0, 0, (int)(MyRandom.NextDouble() * 3000) + 1000));
+                    nextServeTime = lastGoalTime.Add(new TimeSpan(0, 0, 0, 0, (int)(random.NextDouble() * 3000) + 1000));
                     CenterPlayer2();
                 }
             }
@@ -330,8 +330,8 @@ namespace Foosball
                 {
                     gameMode = "p1CPUServing";
                     lastGoalTime = gameTime.TotalRealTime;
-                    Random MyRandom = new Random();
-                    nextServeTime = lastGoalTime.Add(new TimeSpan(0, 0, 0, 0, (int)(MyRandom.NextDouble() * 3000) + 1000));
+                    Random random = new Random();
+                    nextServeTime = lastGoalTime.Add(new TimeSpan(0, 0, 0, 0, (int)(random.NextDouble() * 3000) + 1000));
                     CenterPlayer1();
                 }
             }
@@ -347,13 +347,13 @@ namespace Foosball
         }
         private void DrawCPUGame()
         {
-            //Tega bordet
+            //Draw the table
             spriteBatch.Draw(tableTexture, tableRect, null, tableColor, 0f, tableO, SpriteEffects.None, 0f);
             spriteBatch.Draw(tableLines, tableRect, null, lineColor, 0f, tableO, SpriteEffects.None, 0f);
-            //Tegning af kuglen
+            //Draw the ball
             var ballRectangle = new Rectangle((int)ballGeom.Position.X, (int)ballGeom.Position.Y, ballTexture.Width, ballTexture.Height);
             spriteBatch.Draw(ball, ballRectangle, null, Color.White, ballGeom.Rotation, ballO, SpriteEffects.None, 0f);
-            //Tegning af stanger
+            //Draw the rods
             //Player 1
             if (r1AGeom.CollisionResponseEnabled)
             {
@@ -402,7 +402,7 @@ namespace Foosball
                 spriteBatch.Draw(r4BTexture, r4BGeom.Position, null, new Color(255, 255, 255, 150), r4BGeom.Rotation, r4BOrigin, 1f, SpriteEffects.None, 0f);
                 spriteBatch.Draw(r4CTexture, r4CGeom.Position, null, new Color(255, 255, 255, 150), r4CGeom.Rotation, r4COrigin, 1f, SpriteEffects.None, 0f);
             }
-            //Tegning af pointsene
+            //Draw the scores
             spriteBatch.DrawString(font2, p1Score.ToString("000"), new Vector2(tableRect.Left + 2, tableRect.Top - 30), Color.White);
             spriteBatch.DrawString(font2, p2Score.ToString("000"), new Vector2(tableRect.Right - 45, tableRect.Top - 30), Color.White);
             if (gameMode == "p1CPUServing")

@@ -27,11 +27,10 @@ namespace Foosball
             {
                 GamePadState state = GamePad.GetState(i);
 
-                GamePadButtons gpb = state.Buttons;
                 // Start on player 1's own pad is ignored so that player 1 cannot take both sides.
                 // B is checked on every pad, player 1's included, and only when that pad is not
                 // also joining with Start.
-                if (gpb.Start == ButtonState.Pressed && i != player1i)
+                if (state.Buttons.Start == ButtonState.Pressed && i != player1i)
                 {
                     player2i = i;
                     soundBank.PlayCue("playerHit1");

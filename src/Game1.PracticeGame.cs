@@ -136,7 +136,7 @@ namespace Foosball
                         CenterPlayer2();
                         break;
                     case 3: // Exit Game
-                        gameMode = "mainMenu"; ;
+                        gameMode = "mainMenu";
                         lastPlayer1s = player1s;
                         // Clearing subGameMode stops the main menu from opening inside a practice
                         // submenu.

@@ -73,10 +73,6 @@ namespace Foosball
                     {
                         if (this.subGameMode == "proPractice")
                         {
-                            // Keep menuSelection on a whole-number row: fMenuSelection steps by 1
-                            // and DrawSingleplayerMenu truncates it to the row. Starting at 1.9
-                            // gives row 1, then 2.9 gives row 2, then 3.9 passes 2.99999 and wraps
-                            // to 1. Going up from 1.9 gives 0.9, which wraps to 2.99999, row 2.
                             ballBody.ApplyTorque(-player1s.ThumbSticks.Right.X * 12000);
                         }
                         else
@@ -125,10 +121,10 @@ namespace Foosball
                     // range check below true, so input force can still pull the rod away.
                     r1ABody.LinearVelocity.X = 0;
 
-                    r1BBody.Position = new Vector2(r1Bo.X + maxSwingDist1.X - .1f, r1BBody.Position.Y); ;
+                    r1BBody.Position = new Vector2(r1Bo.X + maxSwingDist1.X - .1f, r1BBody.Position.Y);
                     r1BBody.LinearVelocity.X = 0;
 
-                    r1CBody.Position = new Vector2(r1Co.X + maxSwingDist1.X - .1f, r1CBody.Position.Y); ;
+                    r1CBody.Position = new Vector2(r1Co.X + maxSwingDist1.X - .1f, r1CBody.Position.Y);
                     r1CBody.LinearVelocity.X = 0;
                 }
 
@@ -141,7 +137,7 @@ namespace Foosball
                     r1BBody.Position = new Vector2(r1Bo.X - maxSwingDist1.X + .1f, r1BBody.Position.Y);
                     r1BBody.LinearVelocity.X = 0;
 
-                    r1CBody.Position = new Vector2(r1Co.X - maxSwingDist1.X + .1f, r1CBody.Position.Y); ;
+                    r1CBody.Position = new Vector2(r1Co.X - maxSwingDist1.X + .1f, r1CBody.Position.Y);
                     r1CBody.LinearVelocity.X = 0;
 
                 }
@@ -222,7 +218,7 @@ namespace Foosball
                     r2ABody.Position = new Vector2(r2Ao.X + maxSwingDist2.X - .1f, r2ABody.Position.Y);
                     r2ABody.LinearVelocity.X = 0;
 
-                    r2BBody.Position = new Vector2(r2Bo.X + maxSwingDist2.X - .1f, r2BBody.Position.Y); ;
+                    r2BBody.Position = new Vector2(r2Bo.X + maxSwingDist2.X - .1f, r2BBody.Position.Y);
                     r2BBody.LinearVelocity.X = 0;
                 }
 

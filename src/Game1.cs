@@ -365,10 +365,7 @@ namespace Foosball
             {
                 // The puff is placed at the ball body's position as it is currently recorded by
                 // the physics simulator.
-                Vector2 pos = Vector2.Zero;
-                pos.X = ballBody.Position.X;
-                pos.Y = ballBody.Position.Y;
-                smokeTrail.AddParticles(pos);
+                smokeTrail.AddParticles(ballBody.Position);
 
                 timeTillPuff = TimeBetweenSmokeTrailPuffs;
             }
